@@ -1,0 +1,39 @@
+using UnityEngine;
+using System.Collections;
+
+public class CheckInter : MonoBehaviour
+{
+
+    public static CheckInter instance;
+    public bool internetAvailabelStatus;
+	bool FbloginCheck;
+    void Awake()
+    {
+        instance = this;
+    }
+
+
+
+    // Use this for initialization
+    void Start()
+    {
+
+
+        InvokeRepeating("CheckInternetTest", 0, 2f);
+    }
+
+    void CheckInternetTest()
+    {
+        StartCoroutine("InternetAvailibility");
+    }
+
+    IEnumerator InternetAvailibility()
+    {
+        WWW www = new WWW("http://203.0.113.10");
+        yield return www;
+        if(!string.IsNullOrEmpty(www.error))
+			internetAvailabelStatus = false;
+		else
+			internetAvailabelStatus = true;
+    }
+}
