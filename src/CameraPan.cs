@@ -26,7 +26,7 @@ public class CameraPan : MonoBehaviour {
 
         if (GamePlayManage.isPlayGame)
         {
-            if (Input.GetTouch(0).phase == TouchPhase.Moved&&Input.touchCount>1)
+            if (Input.touchCount>1&&Input.GetTouch(0).phase == TouchPhase.Moved)
             {
                 Vector2 touchDeltaPosition = Input.GetTouch(0).deltaPosition;
                 // Moves against the finger. A 100-pixel drag moves the camera by 1 unit at speed

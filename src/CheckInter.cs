@@ -6,6 +6,7 @@ public class CheckInter : MonoBehaviour
 
     public static CheckInter instance;
     public bool internetAvailabelStatus;
+    public string checkAddress = "http://203.0.113.10";
 	bool FbloginCheck;
     void Awake()
     {
@@ -29,7 +30,7 @@ public class CheckInter : MonoBehaviour
 
     IEnumerator InternetAvailibility()
     {
-        WWW www = new WWW("http://203.0.113.10");
+        WWW www = new WWW(checkAddress);
         yield return www;
         if(!string.IsNullOrEmpty(www.error))
 			internetAvailabelStatus = false;

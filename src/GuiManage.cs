@@ -544,7 +544,7 @@ public class GuiManage : MonoBehaviour
    /// Codes 1–9 mirror BuyItemUpgrade; 10–16 each add one item to an inventory count and advance
    /// the same mission. Every path ends with a save.
    /// </summary>
-   void PurchaseSuccess(int index)
+   public void PurchaseSuccess(int index)
     {
         switch (index)
         {

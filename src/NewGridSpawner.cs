@@ -38,6 +38,15 @@ public class NewGridSpawner : MonoBehaviour {
 		SpawnGridByDuplicatingFirstTile ();
 	}
 
+	public void PlayClick ()
+	{
+		mainPanelObj.SetActive (false);
+		loadObjectForGamePlay.SetActive (true);
+		MineData.instance.GameStartAndLoad ();
+		PlayerData.instance.NewGameData ();
+		SetGameData ();
+	}
+
 	public void SpawnGridByDuplicatingFirstTile ()
 	{
 		CreateRowsByFirstElement ();

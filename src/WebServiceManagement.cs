@@ -289,6 +289,7 @@ public class WebServiceManagement : MonoBehaviour
         string code = data["ResultCode"].ToString();
         if (code == "1")
         {
+            GuiManage.instance.PurchaseSuccess(buyIndexByShop);
         }
         else
         {

@@ -1,0 +1,4 @@
+public enum WebserviceAction
+{
+    Registeration, Login, ForgotPassword, AddManageCoins, DeductManageCoins
+}

@@ -1,0 +1,4 @@
+public enum eMovementDirection
+{
+    Up, Down, Left, Right
+}

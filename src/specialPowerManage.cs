@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public static class specialPowerManage {
+
+    //index of the maze grid the maze power plays
+    public static int mazeLevelNo;
+}
