@@ -477,6 +477,7 @@ public class PlayerMovement : MonoBehaviour
     public void PlayerBackSetFromMaze(Vector3 pos)
     {
         transform.position = pos;
+        targetPosition = pos;
     }
 
     public void playerPosSet()
