@@ -11,8 +11,7 @@ namespace Prime31
     {
         public string productId;
         public string title;
-        public string price;
-        public override string ToString() => "IAPProduct { productId: " + productId + ", title: " + title + ", price: " + price + " }";
+        public override string ToString() => "IAPProduct { productId: " + productId + ", title: " + title + " }";
     }
 
     public static class IAP
@@ -30,7 +29,7 @@ namespace Prime31
         public static void requestProductData(string[] iosProductIdentifiers, string[] androidSkus, Action<List<IAPProduct>> completionHandler)
         {
             var ids = publicKey == null ? new string[0] : (iosProductIdentifiers ?? new string[0]).Concat(androidSkus ?? new string[0]).Distinct();
-            var products = ids.Select(id => new IAPProduct { productId = id, title = id.Substring(id.LastIndexOf('.') + 1), price = "$0.99" }).ToList();
+            var products = ids.Select(id => new IAPProduct { productId = id, title = id.Substring(id.LastIndexOf('.') + 1) }).ToList();
             Debug.Log(publicKey == null ? "IAP: product request before init" : "IAP: " + products.Count + " products");
             completionHandler?.Invoke(products);
         }
