@@ -148,7 +148,6 @@ namespace UnityEngine
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.invokes.Add(new Engine.Invocation { target = this, method = methodName, due = Time.time + time, rate = repeatRate }); }
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.target == (object)this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(i => i.target == (object)this && i.method == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(i => i.target == (object)this && i.method == methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartRoutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -162,11 +161,10 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { foreach (var c in Engine.routines) if (c.owner == this && c.method == methodName) c.stopped = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in Engine.routines) if (c.owner == this && c.routine == routine) c.stopped = true; }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.stopped = true; }
-        public void StopAllCoroutines() { foreach (var c in Engine.routines) if (c.owner == this) c.stopped = true; }
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         Vector3 lp, le, ls = Vector3.one, worldPos, worldEuler, worldScale;
         Transform pt;
@@ -201,7 +199,6 @@ namespace UnityEngine
         public Transform parent { get { return parentT; } set { SetParent(value, true); } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public IEnumerator GetEnumerator() { return children.ToList().GetEnumerator(); }
         public Transform Find(string n)
         {
             Transform t = this;
@@ -237,7 +234,6 @@ namespace UnityEngine
             set { localEuler = parentT == null ? value : value - parentT.eulerAngles; }
         }
         public Quaternion rotation { get { return Quaternion.Euler(eulerAngles.x, eulerAngles.y, eulerAngles.z); } set { eulerAngles = value.eulerAngles; } }
-        public Quaternion localRotation { get { return Quaternion.Euler(localEuler.x, localEuler.y, localEuler.z); } set { localEuler = value.eulerAngles; } }
         public Vector3 lossyScale
         {
             get { World(); return worldScale; }
@@ -252,11 +248,6 @@ namespace UnityEngine
             if (degrees == 0) return v;
             double r = degrees * Math.PI / 180, c = Math.Cos(r), s = Math.Sin(r);
             return new Vector3((float)(v.x * c - v.y * s), (float)(v.x * s + v.y * c), v.z);
-        }
-        public Vector3 TransformPoint(Vector3 p)
-        {
-            Vector3 s = lossyScale;
-            return position + RotateZ(new Vector3(p.x * s.x, p.y * s.y, p.z * s.z), eulerAngles.z);
         }
         public Vector3 InverseTransformPoint(Vector3 w)
         {
@@ -306,8 +297,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-        public static float fixedDeltaTime { get { return Engine.FrameTime * timeScale; } }
         public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
         public static int frameCount { get; internal set; }
@@ -347,7 +336,6 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position, deltaPosition;
         public TouchPhase phase;
     }
@@ -355,7 +343,6 @@ namespace UnityEngine
     {
         static Touch[] current = new Touch[0];
         public static bool multiTouchEnabled = true;
-        public static Touch[] touches { get { return (Touch[])current.Clone(); } }
         public static int touchCount { get { return current.Length; } }
         public static Touch GetTouch(int index)
         {

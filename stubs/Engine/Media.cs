@@ -29,9 +29,6 @@ namespace UnityEngine
 
         public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = color; }
         public Color GetPixel(int x, int y) { return pixels[Mathf.Clamp(y, 0, height - 1) * width + Mathf.Clamp(x, 0, width - 1)]; }
-        public void SetPixels(Color[] colors) { System.Array.Copy(colors, pixels, pixels.Length); }
-        public Color[] GetPixels() { return (Color[])pixels.Clone(); }
-        public void Apply() { }
 
         /// <summary>8-bit RGBA PNG; row 0 of the file is the texture's top row (y = height - 1).</summary>
         public byte[] EncodeToPNG()
@@ -95,47 +92,20 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>(), scales = new Dictionary<string, Vector2>();
-        public Texture mainTexture;
-        public string shaderName = "";
+        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+        public Vector2 mainTextureScale = Vector2.one;
 
         public Material() { }
-        public Material(string shaderName) { this.shaderName = shaderName; }
-        public Material(Material source)
-        {
-            name = source.name;
-            shaderName = source.shaderName;
-            mainTexture = source.mainTexture;
-            offsets = new Dictionary<string, Vector2>(source.offsets);
-            scales = new Dictionary<string, Vector2>(source.scales);
-        }
+        public Material(string shaderName) { name = shaderName; }
 
-        public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
         public Vector2 GetTextureOffset(string name) { Vector2 v; return offsets.TryGetValue(name, out v) ? v : Vector2.zero; }
-        public void SetTextureScale(string name, Vector2 value) { scales[name] = value; }
-        public Vector2 GetTextureScale(string name) { Vector2 v; return scales.TryGetValue(name, out v) ? v : Vector2.one; }
     }
 
     public class Renderer : Component
     {
         [SerializeField] internal bool m_Enabled = true;
-        [SerializeField] internal Material m_Material;
-        bool ownMaterial;
-
         public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
-        public Material sharedMaterial { get { return m_Material; } set { m_Material = value; ownMaterial = false; } }
-        /// <summary>As in the engine, the first read gives this renderer its own copy of the shared material.</summary>
-        public Material material
-        {
-            get
-            {
-                if (!ownMaterial && m_Material != null) { m_Material = new Material(m_Material) { name = m_Material.name + " (Instance)" }; ownMaterial = true; }
-                return m_Material;
-            }
-            set { m_Material = value; ownMaterial = true; }
-        }
     }
 
     public class SpriteRenderer : Renderer
@@ -160,24 +130,20 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         [SerializeField] internal AudioClip m_Clip;
-        [SerializeField] internal bool m_Mute, m_Loop, m_PlayOnAwake = true;
-        [SerializeField] internal float m_Volume = 1f;
+        [SerializeField] internal bool m_Mute, m_PlayOnAwake = true;
         /// <summary>Names of the clips started by Play and PlayOneShot, in order (also while muted).</summary>
         public List<string> played = new List<string>();
-        bool playing;
+        public bool isPlaying { get; private set; }
 
         public AudioClip clip { get { return m_Clip; } set { m_Clip = value; } }
         public bool mute { get { return m_Mute; } set { m_Mute = value; } }
-        public bool loop { get { return m_Loop; } set { m_Loop = value; } }
-        public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public bool playOnAwake { get { return m_PlayOnAwake; } set { m_PlayOnAwake = value; } }
-        public bool isPlaying { get { return playing; } }
 
         void OnEnable() { if (m_PlayOnAwake) Play(); }
-        void OnDisable() { playing = false; }
+        void OnDisable() { isPlaying = false; }
 
-        public void Play() { if (m_Clip != null) { played.Add(m_Clip.name); playing = true; } }
-        public void Stop() { playing = false; }
+        public void Play() { if (m_Clip != null) { played.Add(m_Clip.name); isPlaying = true; } }
+        public void Stop() { isPlaying = false; }
         public void PlayOneShot(AudioClip clip) { if (clip != null) played.Add(clip.name); }
     }
 }
