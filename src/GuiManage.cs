@@ -139,6 +139,14 @@ public class GuiManage : MonoBehaviour
         mineralnamePos = mineralNameTxt.transform.position;
     }
 
+    void Start()
+    {
+        // The saved sound and music settings are applied at start, not only from the pause popup.
+        SoundCheck();
+        SoundToggleClick();
+        MusicToggleClick();
+    }
+
     /// <summary>
     /// Pauses the previous tweens and restores position and full alpha first, so a new gain
     /// restarts the float-up and fade instead of stacking on a half-finished one.
@@ -581,10 +589,12 @@ public class GuiManage : MonoBehaviour
                 break;
                 case 7:
                 refuelPrice_Txt.text = "$ " + 0;
+                refuelPrice = 0;
                 FuelFillFull();
                 break;
                 case 8:
                 repairPrice_Txt.text = "$ " + 0;
+                repairPrice = 0;
                 HealthFillFull();
                 break;
                 case 9:
@@ -592,6 +602,7 @@ public class GuiManage : MonoBehaviour
                 HealthFillFull();
                 refuelPrice_Txt.text = "$ " + 0;
                 repairPrice_Txt.text = "$ " + 0;
+                refuelPrice = repairPrice = 0;
                 break;
                 case 10:
                 InventoryManage.ttlPulse++;
@@ -696,6 +707,7 @@ public class GuiManage : MonoBehaviour
         {
             refuelPrice_Txt.text = "$ " + 0;
             BuyMoney(refuelPrice);
+            refuelPrice = 0;
             FuelFillFull();
         }
     }
@@ -715,6 +727,7 @@ public class GuiManage : MonoBehaviour
 
         refuelPrice_Txt.text = "$ " + 0;
         repairPrice_Txt.text = "$ " + 0;
+        refuelPrice = repairPrice = 0;
     }
 
     public void FuelFillFull()
@@ -732,6 +745,7 @@ public class GuiManage : MonoBehaviour
         {
             repairPrice_Txt.text = "$ " + 0;
             BuyMoney(repairPrice);
+            repairPrice = 0;
 
             HealthFillFull();
         }
@@ -744,6 +758,7 @@ public class GuiManage : MonoBehaviour
     {
         repairPrice_Txt.text = "$ " + 0;
         BuyMoney(repairPrice);
+        repairPrice = 0;
 
         HealthFillFull();
     }
@@ -1209,10 +1224,9 @@ public class GuiManage : MonoBehaviour
 
     private void SoundCheck()
     {
-        // GetInt returns 0 for a missing key, so both settings show as off until they are first
-        // saved.
-        int _soundTgl = PlayerPrefs.GetInt("Sound");
-        int _musicTgl = PlayerPrefs.GetInt("Music");
+        // A missing key reads as 1, so both settings show as on until they are first saved.
+        int _soundTgl = PlayerPrefs.GetInt("Sound", 1);
+        int _musicTgl = PlayerPrefs.GetInt("Music", 1);
 
         if (_soundTgl == 1)
         {

@@ -756,12 +756,15 @@ public class MissionManage : MonoBehaviour
 
     /// <summary>
     /// Hides the pop-up at once and cancels every pending Invoke on this object. That includes a
-    /// scheduled MissionShowPopUp and the MissionRemove that would have moved the queue forward.
+    /// scheduled MissionShowPopUp and the MissionRemove that would have moved the queue forward,
+    /// so the queue is emptied and the next completion starts a new sequence.
     /// </summary>
     public void BackGameStopProcess()
     {
         LeanTween.move(missionPopup.GetComponent<RectTransform>(), new Vector3(0, 1050, 0), 0.2f).setEase(LeanTweenType.linear);
         CancelInvoke();
+        missionCompleteList.Clear();
+        isMissionShow = false;
     }
     public void MissionRemove()
     {

@@ -91,8 +91,8 @@ public class NewGridRowContainer : MonoBehaviour {
 			BlasTTile (row, colom, p, colorIndex, blastType);
 		}
 
-		// blastRange is a field kept after the call, so later blasts and MazeTile use this widened
-		// value.
+		// blastRange is a field kept after the call, so it holds this widened value until the next
+		// blast sets it.
 		blastRange = range + 1;
 
 		for (int p = 1; p <= 2; p++) {
@@ -279,8 +279,8 @@ public class NewGridRowContainer : MonoBehaviour {
 		int row = PlayerMovement.instance.MazecurrentRow;
 		int colom = PlayerMovement.instance.MazecurentColom;
 
-		// range and colorIndex are not used; the colour is always 2 and the width is whatever
-		// blastRange last held.
+		// colorIndex is not used; the colour is always 2.
+		blastRange = range;
 		for (int p = 1; p <= 2; p++) {
 			MazeTile (row, colom, p, 2);
 		}

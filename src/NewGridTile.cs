@@ -402,7 +402,8 @@ public class NewGridTile : MonoBehaviour {
 
 	/// <summary>
 	/// Blast type 1 clears the content at once. Types 1 and 2 count missions and show an explosion.
-	/// Type 3 shows sonar. Every type recolours the tile after 0.2 seconds.
+	/// Type 3 shows sonar. Every type recolours the tile after 0.2 seconds; the reveal types 3 and 4
+	/// keep the tile's content.
 	/// </summary>
 	public void TileBlockBlast(int colorNo,int blastNo)
 	{
@@ -449,22 +450,22 @@ public class NewGridTile : MonoBehaviour {
 			break;
 		case 3:
 			SonarParticle();
-			StartCoroutine(TilecolorChange(colorNo));
+			StartCoroutine(TilecolorChange(colorNo, false));
 			break;
 		case 4:
-			StartCoroutine(TilecolorChange(colorNo));
+			StartCoroutine(TilecolorChange(colorNo, false));
 			break;
 
 		}
 	}
 
-	IEnumerator TilecolorChange(int index)
+	IEnumerator TilecolorChange(int index, bool clear = true)
 	{
-		// The recolour and content clear are delayed 0.2 seconds, after the effect starts.
+		// The recolour and, for the blasts, the content clear are delayed 0.2 seconds, after the effect starts.
 		yield return new WaitForSeconds(0.2f);
 		StopCoroutine ("TilecolorChange");
 		SetTileSprite (index);
-		TileValue ();
+		if (clear) TileValue ();
 	}
 
 	private void DrillMine()

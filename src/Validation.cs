@@ -38,6 +38,8 @@ public class Validation : MonoBehaviour {
 			
 			if(EmailValidation(signup_emailField.text))
 			{
+				PrintValidationMessage(string.Empty);
+				RegisterData._instance.RegisterClick();
 			}
 			else
 			{
@@ -82,6 +84,8 @@ public class Validation : MonoBehaviour {
 		
 		if(signin_usenameField.text != string.Empty  && signin_passField.text != string.Empty)
 		{
+			PrintValidationMessage(string.Empty);
+			RegisterData._instance.LoginClick();
 		}
 		else if(signin_usenameField.text == string.Empty)
 		{
@@ -108,6 +112,8 @@ public class Validation : MonoBehaviour {
 			
 			if(EmailValidation(forgot_emailField.text))
 			{
+				PrintValidationMessage(string.Empty);
+				RegisterData._instance.ForgotPwdClick();
 			}
 			else
 			{

@@ -219,6 +219,7 @@ public class WebServiceManagement : MonoBehaviour
                 int previousCount = PlayerPrefs.GetInt("SaveMoney");
                 int newCount = previousCount + resultCount;
                 PlayerPrefs.SetInt("SaveMoney", newCount);
+                PlayerPrefs.SetInt("newGameInstall", 1);
 
                 PlayerLoginData.totalCoins = PlayerPrefs.GetInt("SaveMoney");
                 if (loginOrRegisterPageClick == 1)

@@ -30,10 +30,11 @@ public abstract class GameTest : IDisposable
     /// <summary>Play from the main menu and wait until the grid is in play.</summary>
     protected void Play() { Do("wait 1", "click NewGridSpawner PlayClick", "wait 3"); }
 
-    /// <summary>A fresh run, as a new process: the scene built again on the same PlayerPrefs folder.</summary>
-    protected void Restart()
+    /// <summary>A fresh run, as a new process: the scene built again on the same PlayerPrefs folder, or on another
+    /// device's (a folder of that name inside it).</summary>
+    protected void Restart(string device = null)
     {
-        scene = GameScene.Build(folder, server.Url);
+        scene = GameScene.Build(device == null ? folder : Path.Combine(folder, device), server.Url);
         Engine.LogSink = log.Add;
         scene.Out = log.Add;
         scene.root.SetActive(true);

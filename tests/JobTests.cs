@@ -439,17 +439,17 @@ public class JobTests : GameTest
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(new Vector3(15, 1, 0), At);
         Do("toggle GuiManage.soundTgl", "toggle GuiManage.musicTgl");
-        Assert.Equal((1, 1), (PlayerPrefs.GetInt("Sound"), PlayerPrefs.GetInt("Music")));
-        Assert.True(Shown("soundOn") && Shown("musicOn"));
+        Assert.Equal((0, 0), (PlayerPrefs.GetInt("Sound"), PlayerPrefs.GetInt("Music")));
+        Assert.True(Shown("soundOff") && Shown("musicOff"));
         Do("click GuiManage ResumeClick", "wait 0.5", "release Down");
         Assert.False(Shown("PausePopUp"));
         Assert.True(At.y < 1);
         Restart();
         Play();
         Do("click GuiManage PauseClick");
-        Assert.True(GuiManage.instance.soundTgl.isOn && GuiManage.instance.musicTgl.isOn);
-        Assert.True(Shown("soundOn") && Shown("musicOn"));
-        Assert.False(AudioManager.instance.background.mute || AudioManager.instance.playerSource.mute);
+        Assert.False(GuiManage.instance.soundTgl.isOn || GuiManage.instance.musicTgl.isOn);
+        Assert.True(Shown("soundOff") && Shown("musicOff"));
+        Assert.True(AudioManager.instance.background.mute && AudioManager.instance.playerSource.mute);
     }
 
     [Fact]

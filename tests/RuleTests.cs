@@ -375,4 +375,125 @@ public class RuleTests : GameTest
         Assert.Equal(money + 25000, MoneyManage.totalMoney);
         Assert.Equal(25000, PlayerLoginData.totalCoins);
     }
+
+    [Fact]
+    public void AFillUpIsChargedOnceAtTheStationBayAndAfterARecovery()
+    {
+        Play();
+        MoneyManage.totalMoney = 1000;
+        Pd.fuelCapacity = 200;
+        Pd.totalHealth = 90;
+        Do("click GuiManage UpgradeClick", "click GuiManage RefuelClick", "click GuiManage RepairClick");
+        Assert.Equal(1000 - 40 - 30, MoneyManage.totalMoney);
+        Do("click GuiManage RefuelClick", "click GuiManage RepairClick");
+        Assert.Equal(1000 - 40 - 30, MoneyManage.totalMoney);
+
+        Put(0, 15, 0);
+        Pd.fuelCapacity = 4;
+        Step("Down", "2.2");
+        Assert.Equal(1000 - 70 - 240, MoneyManage.totalMoney);
+        Do("click GuiManage RefuelClick", "click GuiManage RepairClick");
+        Assert.Equal(1000 - 70 - 240, MoneyManage.totalMoney);
+    }
+
+    [Fact]
+    public void RevealsKeepTheTilesContentAndBlastsClearIt()
+    {
+        Play();
+        Put(0, 15, 0);
+        Put(1, 15, 25);
+        Step("Down");
+        Step("Down");
+        InventoryManage.ttlPulse = InventoryManage.ttlSeminuke = InventoryManage.ttlBigNuke = 1;
+        Do("click PowerStart SpecialPowerClick", "wait 0.1", "click ItemInventory UseBigNukeItem", "wait 0.3");
+        var maze = MazeGridSpawner._instance.gridRowsContainer[0].gridRows[1].tiles;
+        Assert.Equal((2, 1), (maze[8].colorIndex, maze[9].colorIndex));
+        Do("wait 31");
+
+        Put(2, 15, 0);
+        Put(3, 15, 3, 0);
+        Step("Down");
+        Do("click ItemInventory UsePulseItem", "wait 0.3");
+        Assert.Equal((1, 3), (Tile(3, 15).colorIndex, Tile(3, 15).mineValue));
+        Step("Down");
+        Assert.Equal(1, Pd.MineItem[2]);
+        Put(3, 19, 1, 0);
+        Put(3, 20, 1, 0);
+        Do("click ItemInventory UseSemiNukeItem", "wait 0.3");
+        Assert.Equal((2, 0), (Tile(3, 19).colorIndex, Tile(3, 19).mineValue));
+        Assert.Equal((1, 1), (Tile(3, 20).colorIndex, Tile(3, 20).mineValue));
+    }
+
+    [Fact]
+    public void TheServersCoinsAreRestoredOnceOnAnotherDevice()
+    {
+        Play();
+        string user = NewUser();
+        Register("GamePlayLogin", user, user + "@example.com");
+        Restart("other");
+        Do("wait 1", "type RegisterData.loginField[0] " + user, "type RegisterData.loginField[1] secret", "click RegisterData LoginClick", "wait 0.1");
+        Assert.Equal(200, PlayerPrefs.GetInt("SaveMoney"));
+        Restart("other");
+        Do("wait 1.5");
+        Assert.True(PlayerLoginData.isLogin);
+        Assert.Equal(200, PlayerPrefs.GetInt("SaveMoney"));
+    }
+
+    [Fact]
+    public void AQuitDuringAMissionPopupLeavesTheNextPopupToShow()
+    {
+        Play();
+        Put(0, 15, 1);
+        Put(1, 15, 1);
+        Step("Down");
+        Step("Down", "2");
+        var popup = MissionManage.instance.missionPopup.transform;
+        Assert.Equal(("Coalcollect", 0f), (GuiManage.instance.missionTitle.text, popup.localPosition.y));
+        Do("click GuiManage PauseClick", "click GuiManage SaveVisitClick", "wait 0.3", "click GuiManage QuitClick");
+        Play();
+        MoneyManage.totalMoney = InventoryManage.pulsePrice;
+        Do("click GuiManage BazarVisitClick", "click BazarManage BuyInventory", "wait 1.5");
+        Assert.Equal(("BazarItemsBuy", 0f), (GuiManage.instance.missionTitle.text, popup.localPosition.y));
+    }
+
+    [Fact]
+    public void SoundAndMusicReadAsOnUntilSetAndApplyAtTheNextStart()
+    {
+        Play();
+        Do("click GuiManage PauseClick");
+        var g = GuiManage.instance;
+        Assert.True(g.soundTgl.isOn && g.musicTgl.isOn);
+        Assert.True(g.sound_bg[1].activeSelf && g.music_bg[1].activeSelf);
+        Do("toggle GuiManage.soundTgl");
+        Restart();
+        Do("wait 0.1");
+        Assert.True(AudioManager.instance.background.mute);
+        Assert.False(AudioManager.instance.playerSource.mute);
+    }
+
+    [Fact]
+    public void ValidationClearsItsMessageAndHandsGoodFormsOn()
+    {
+        Func<string> shown = () => Validation.instance.validation_txt.text;
+        string user = NewUser(), email = user + "@example.com";
+        Do("wait 1", "click Validation RegisterClick");
+        Assert.Equal("Please enter username", shown());
+        string[] texts = { "Ann", "Lee", user, email, "secret" };
+        Do(Fields("RegisterData.registerField", 0, 1, 2, 3, 4).Select((f, i) => "type " + f + " " + texts[i]).ToArray());
+        Do("click Validation RegisterClick", "wait 0.1");
+        Assert.Equal("", shown());
+        Assert.True(PlayerLoginData.isLogin);
+
+        Do("click RegisterData LogOut", "click Validation SignInClick");
+        Assert.Equal("Please enter username", shown());
+        Do("type RegisterData.loginField[0] " + user, "type RegisterData.loginField[1] secret", "click Validation SignInClick", "wait 0.1");
+        Assert.Equal("", shown());
+        Assert.True(PlayerLoginData.isLogin);
+
+        Do("click Validation ForgotSendClick");
+        Assert.Equal("Please enter email", shown());
+        Do("type RegisterData.forgotPwdField[0] " + email, "click Validation ForgotSendClick", "wait 0.1");
+        Assert.Equal("", shown());
+        Assert.Equal("Password reset mail sent to " + email, RegisterData._instance.forgotWarnTxt.text);
+    }
 }
