@@ -164,7 +164,7 @@ public partial class GameScene
         gui.RefuelPrice = 1;
         gui.RepairPrice = 3;
 
-        // Game data: mineral ranges (type, count, first row, last row), the kinds of content, missions.
+        // Game data: mineral ranges (type, count, first row, last row), the kinds of content, sell prices, missions.
         int[,] ranges = { { 1, 60, 1, 20 }, { 2, 40, 3, 25 }, { 3, 40, 5, 30 }, { 4, 30, 10, 35 }, { 5, 4, 40, 60 }, { 6, 25, 15, 40 },
             { 7, 20, 20, 45 }, { 8, 12, 20, 50 }, { 9, 8, 35, 60 }, { 10, 12, 25, 55 }, { 11, 10, 25, 55 }, { 12, 8, 40, 60 },
             { 13, 100, 6, 60 }, { 14, 50, 15, 60 }, { 15, 25, 4, 60 }, { 16, 12, 15, 60 }, { 17, 2, 10, 60 }, { 18, 2, 10, 60 },
@@ -175,6 +175,8 @@ public partial class GameScene
         pd.cargoCapacity = 10;
         pd.overHitingMeter = 150;
         pd.mineDataIndex = new List<int> { 1, 2, 3, 4, 6, 7, 8, 9, 10, 11, 12 };
+        int[] sellPrices = { 15, 25, 40, 60, 100, 150, 200, 300, 400, 500, 750 };
+        mine.mineObj = pd.mineDataIndex.Select((t, i) => new Minerals { mineName = ((Minerals.mineralType)t).ToString(), mineralIndex = (Minerals.mineralType)t, itemSellPrice = sellPrices[i] }).ToList();
         pd.gemDataIndex = new List<int> { 5, 17, 18, 19, 20, 21 };
         pd.specialPowerDataIndex = new List<int> { 22, 23, 24, 25, 26 };
         var types = (Missions.missionType[])Enum.GetValues(typeof(Missions.missionType));
@@ -313,6 +315,7 @@ public partial class GameScene
         gui.playerPanel = pp.AddComponent<PanelManager>();
         var shops = new[] { "ClosedPanel", "SellPanel", "UpgradePanel", "MissionPanel", "BazarPanel" }.Select((n, i) => Panel(n, pp.transform, 0, i == 0)).ToArray();
         gui.playerPanel.panels = shops;
+        Wire(shops[1].AddComponent<MineralSellData>(), shops[1].transform, "mineralNameTxt", "mineralQuantityTxt", "mineralValueTxt", "mineralTotalTxt");
         gui.upgradeItemPanel = shops[2].AddComponent<PanelManager>();
         var U = Panel("UpgradeTab", shops[2].transform).transform;
         gui.upgradeItemPanel.panels = new[] { U.gameObject };

@@ -622,4 +622,27 @@ public class JobTests : GameTest
         Do("click Validation ForgotSendClick");
         Assert.Equal("Please enter email", Txt("validation_txt"));
     }
+
+    [Fact]
+    public void Job29_SellAtTheMetallurgySite()
+    {
+        Begin();
+        Put(0, 15, 1);
+        Put(1, 15, 1);
+        Put(2, 15, 3);
+        Down(2);
+        Drive("Up", () => At.y > 0.1f);
+        Drive("Left", () => At.x < 11.9f);
+        Assert.True(Shown("MetallurgySiteBtn"));
+        Do("click GuiManage SellVisitClick");
+        var sell = scene.Get<MineralSellData>();
+        Assert.Equal(("Coal\nMetal\nTotal", "2\n1\n", "$ 15\n$ 40\n", "$ 30\n$ 40\n$ 70"),
+            (sell.mineralNameTxt.text, sell.mineralQuantityTxt.text, sell.mineralValueTxt.text, sell.mineralTotalTxt.text));
+        int money = MoneyManage.totalMoney;
+        Do("click MineralSellData SellClick");
+        Assert.Equal((money + 70, 0, 0), (MoneyManage.totalMoney, Pd.totalItemStore, Pd.MineItem.Sum()));
+        Assert.Equal(("Total", "$ 0"), (sell.mineralNameTxt.text, sell.mineralTotalTxt.text));
+        Do("click MineralSellData SellClick");
+        Assert.Equal(money + 70, MoneyManage.totalMoney);
+    }
 }
