@@ -1,4 +1,5 @@
-// The console start: the server stand-in, the PlayerPrefs folder, the scene, then one command a line from standard input.
+// The console start: the server stand-in (its accounts kept in the saves folder), the PlayerPrefs folder, the scene, then one
+// command a line from standard input.
 using System;
 using System.Collections;
 using System.Globalization;
@@ -17,7 +18,7 @@ public partial class GameScene
     {
         string saves = Environment.GetEnvironmentVariable("SAVES_DIR") ?? "saves";
         for (int i = 0; i + 1 < args.Length; i++) if (args[i] == "--saves") saves = args[i + 1];
-        var server = new Stubs.GameServer(Stubs.GameServer.FreePort());
+        var server = new Stubs.GameServer(Stubs.GameServer.FreePort(), Path.GetFullPath(Path.Combine(saves, "Accounts.json")));
         server.Start();
         Facebook.Unity.FB.SetAccount("1001", "Sam Reed", "Sam", "Reed", "sam@example.com");
         var scene = Build(Path.GetFullPath(saves), server.Url);
@@ -36,7 +37,7 @@ public partial class GameScene
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
     /// <summary>Runs one command: wait S, press/release D, click TYPE METHOD [ARG], type TYPE.FIELD[I] TEXT,
-    /// toggle TYPE.FIELD[I] | toggle NAME, show, map.</summary>
+    /// toggle TYPE.FIELD[I] | toggle NAME, rate RATED|REMIND|DECLINED, show, map.</summary>
     public void Do(string line)
     {
         var w = line.Trim().Split(new[] { ' ' }, 2);
@@ -50,6 +51,7 @@ public partial class GameScene
                 case "click": Click(rest.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries)); break;
                 case "type": var p = rest.Split(new[] { ' ' }, 2); Type(p[0], p.Length > 1 ? p[1] : ""); break;
                 case "toggle": Toggle(rest); break;
+                case "rate": Rate(rest); break;
                 case "show": Show(); break;
                 case "map": Map(); break;
                 default: Out("unknown command: " + w[0]); break;
@@ -82,6 +84,7 @@ public partial class GameScene
     void Click(string[] a)
     {
         if (a.Length < 2) { Out("click TYPE METHOD [ARG]"); return; }
+        if (NewGridSpawner.instance.loadingPanelObject.activeInHierarchy) { Out("the loading panel covers the screen"); return; }
         var c = Target(a[0]);
         if (c == null) return;
         int n = a.Length > 2 ? 1 : 0;
@@ -92,6 +95,13 @@ public partial class GameScene
         var pt = n == 1 ? m.GetParameters()[0].ParameterType : null;
         var r = m.Invoke(c, n == 0 ? null : new[] { pt == typeof(string) ? a[2] : Convert.ChangeType(a[2], pt, Inv) });
         if (r is IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
+    }
+
+    void Rate(string answer)
+    {
+        MNDialogResult r;
+        if (!Enum.TryParse(answer, true, out r) || !Enum.IsDefined(r)) { Out("rate RATED|REMIND|DECLINED"); return; }
+        if (!MobileNativeRateUs.Press(r)) Out("no rate dialog is showing");
     }
 
     // TYPE.FIELD or TYPE.FIELD[I]: the component's field, or that element of it.

@@ -149,7 +149,7 @@ public partial class GameScene
         var reg = m.AddComponent<RegisterData>();
         var gpl = m.AddComponent<GamePlayLogin>();
         var lb = m.AddComponent<LeaderboardManage>();
-        m.AddComponent<RateManage>();
+        m.AddComponent<RateManage>().androidAppUrl = "market://details?id=com.valrenia.jackminer";
         m.AddComponent<Custom_Sharing>().iconShare = new Texture2D(16, 16);
         var iap = m.AddComponent<Prime31.InAppPurchseManage>();
         var val = m.AddComponent<Validation>();

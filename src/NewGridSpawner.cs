@@ -118,11 +118,11 @@ public class NewGridSpawner : MonoBehaviour {
 
 	void SetColomObject ()
 	{
-		// halfrow is the number of rows still to build. Below ten, this is the final batch: it
+		// halfrow is the number of rows still to build. Ten or fewer, this is the final batch: it
 		// builds the remainder, stops repeating and hides the loading panel.
 		int halfrow = GridRows - rowCount;
 
-		if (halfrow < 10) {
+		if (halfrow <= 10) {
 			PlayerMovement.instance.BoundrySet ();
 
 			CancelInvoke ("SetColomObject");

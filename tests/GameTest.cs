@@ -7,20 +7,13 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-/// <summary>A fresh scene of the start (example/Scene.cs), its own PlayerPrefs folder, the log kept; driven by the start's commands.</summary>
+/// <summary>A fresh scene of the start (example/Scene.cs), its own folder and server, the log kept; driven by the start's commands.</summary>
 public abstract class GameTest : IDisposable
 {
-    static readonly Stubs.GameServer server = Serve();
+    Stubs.GameServer server;
     protected GameScene scene;
     protected readonly List<string> log = new List<string>();
     readonly string folder = Path.Combine(Path.GetTempPath(), "minetest-" + Guid.NewGuid().ToString("N"));
-
-    static Stubs.GameServer Serve()
-    {
-        var s = new Stubs.GameServer(Stubs.GameServer.FreePort());
-        s.Start();
-        return s;
-    }
 
     protected GameTest() { Restart(); }
 
@@ -30,9 +23,12 @@ public abstract class GameTest : IDisposable
     /// <summary>Play from the main menu and wait until the grid is in play.</summary>
     protected void Play() { Do("wait 1", "click NewGridSpawner PlayClick", "wait 3"); }
 
-    /// <summary>A fresh run, as a new process: the scene built again on the same PlayerPrefs folder.</summary>
+    /// <summary>A fresh run, as a new process: the server and the scene started again on the same folder.</summary>
     protected void Restart()
     {
+        server?.Stop();
+        server = new Stubs.GameServer(Stubs.GameServer.FreePort(), Path.Combine(folder, "Accounts.json"));
+        server.Start();
         scene = GameScene.Build(folder, server.Url);
         Engine.LogSink = log.Add;
         scene.Out = log.Add;
@@ -44,6 +40,7 @@ public abstract class GameTest : IDisposable
     public void Dispose()
     {
         Engine.Reset();
+        server.Stop();
         Engine.LogSink = Console.WriteLine;
         try { Directory.Delete(folder, true); } catch (IOException) { }
     }

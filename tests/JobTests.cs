@@ -14,7 +14,6 @@ public class JobTests : GameTest
         UnityEngine.Random.InitState(7);
         Facebook.Unity.FB.SetAccount(null, null, null, null, null);
         Prime31.IAP.payForTests = false;
-        MobileNativeRateUs.answer = MNDialogResult.REMIND;
     }
 
     static PlayerMovement Pm => PlayerMovement.instance;
@@ -512,6 +511,10 @@ public class JobTests : GameTest
         Assert.True(PlayerLoginData.isLogin);
         Assert.Equal("User name : Kim " + id, Txt("userName"));
         Assert.True(Shown("LogOutBtn"));
+        Restart();
+        Do("wait 1.5");
+        Assert.True(Facebook.Unity.FB.IsLoggedIn && PlayerLoginData.isLogin);
+        Assert.Equal("User name : Kim " + id, Txt("userName"));
         Do("click RegisterData LogOut");
         Assert.False(Facebook.Unity.FB.IsLoggedIn || PlayerLoginData.isLogin);
     }
@@ -530,6 +533,9 @@ public class JobTests : GameTest
         Assert.Equal((1, 360f), (UpgradeItemIndex.fuelUp_index, Pd.StoreFuelCapacity));
         Assert.Equal(25200 - 650 + M(Missions.missionType.FUpgradeFuelTank).reward, MoneyManage.totalMoney);
         Do("type GamePlayLogin.loginField[0] " + user, "type GamePlayLogin.loginField[1] pw123", "click GamePlayLogin LoginClick", "wait 0.1");
+        Assert.Equal(25000 - 650, PlayerLoginData.totalCoins);
+        Restart();
+        Do("wait 1.5");
         Assert.Equal(25000 - 650, PlayerLoginData.totalCoins);
     }
 
@@ -578,18 +584,17 @@ public class JobTests : GameTest
     [Fact]
     public void Job25_RateAndFeedback()
     {
-        Do("wait 0.5", "click RateManage RateApp");
-        Assert.True(Logged("Rate dialog: ") && Logged("Remind Option pickied"));
-        MobileNativeRateUs.answer = MNDialogResult.RATED;
-        Do("click RateManage RateApp", "click RateManage MailOpen");
-        Assert.True(Logged("OpenURL: market://details?id=") && Logged("Rate Option pickied"));
+        Do("wait 1", "rate RATED", "click RateManage RateApp", "rate DECLINED");
+        Assert.True(Logged("no rate dialog is showing") && Logged("Rate dialog: ") && Logged("Declined Option pickied"));
+        Do("click RateManage RateApp", "rate RATED", "click RateManage MailOpen");
+        Assert.True(Logged("OpenURL: market://details?id=com.valrenia.jackminer") && Logged("Rate Option pickied"));
         Assert.Matches(@"^OpenURL: mailto:\?subject=\S+&body=%20$", log.Last());
     }
 
     [Fact]
     public void Job26_Share()
     {
-        Do("wait 0.5", "click Custom_Sharing Share");
+        Do("wait 1", "click Custom_Sharing Share");
         string file = Path.Combine(Application.persistentDataPath, "screenshot.png");
         Assert.Equal("PNG", System.Text.Encoding.ASCII.GetString(File.ReadAllBytes(file), 1, 3));
         Assert.True(Logged("Sharing with iamges"));

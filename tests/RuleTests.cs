@@ -256,7 +256,7 @@ public class RuleTests : GameTest
     [Fact]
     public void RegisterFormsNameTheFirstEmptyFieldThenABadEmail()
     {
-        Do("wait 0.1");
+        Do("wait 1");
         var r = RegisterData._instance;
         var g = GamePlayLogin._instance;
         string[] texts = { "Ann", "Lee", "annlee", "annlee.example", "pw" };
@@ -274,7 +274,7 @@ public class RuleTests : GameTest
     [Fact]
     public void LoginAndForgotFormsNameTheFirstEmptyField()
     {
-        Do("wait 0.1");
+        Do("wait 1");
         var r = RegisterData._instance;
         string[] texts = { "annlee", "pw" };
         Walk("RegisterData LoginClick", () => r.loginWarnTxt.text, Fields("RegisterData.loginField", 0, 1), texts, "*insert username", "*insert your password");

@@ -1,6 +1,9 @@
 // Stand-in for the Facebook SDK for Unity (Facebook.Unity): sign-in and the Graph "/me" call, for the account it is set up with.
+// As the SDK keeps it on the device, the sign-in is kept in Facebook.json under Application.persistentDataPath: FB.Init
+// signs in again from it, FB.LogOut deletes it.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Json;
 using UnityEngine;
@@ -32,11 +35,19 @@ namespace Facebook.Unity
 
     public static class FB
     {
+        class SignIn
+        {
+            public Dictionary<string, string> account { get; set; }
+            public HashSet<string> granted { get; set; }
+        }
+
         static Dictionary<string, string> account;
         static HashSet<string> granted = new HashSet<string>();
 
         public static bool IsInitialized { get; private set; }
         public static bool IsLoggedIn { get; private set; }
+
+        static string SignInFile => Path.Combine(Application.persistentDataPath, "Facebook.json");
 
         /// <summary>Sets the account that a sign-in signs in; a null id removes it (and signs out).</summary>
         public static void SetAccount(string id, string name, string firstName, string lastName, string email)
@@ -48,6 +59,13 @@ namespace Facebook.Unity
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
         {
             IsInitialized = true;
+            IsLoggedIn = File.Exists(SignInFile);
+            if (IsLoggedIn)
+            {
+                var kept = JsonSerializer.Deserialize<SignIn>(File.ReadAllText(SignInFile));
+                account = kept.account;
+                granted = kept.granted;
+            }
             Debug.Log("FB: initialized");
             onInitComplete?.Invoke();
         }
@@ -61,6 +79,7 @@ namespace Facebook.Unity
             {
                 IsLoggedIn = true;
                 granted = new HashSet<string>(permissions ?? new[] { "public_profile" }) { "public_profile" };
+                File.WriteAllText(SignInFile, JsonSerializer.Serialize(new SignIn { account = account, granted = granted }));
                 r = new Result { RawResult = JsonSerializer.Serialize(new Dictionary<string, object> { ["user_id"] = account["id"], ["granted_permissions"] = granted.ToArray() }) };
             }
             Debug.Log(r.Error == null ? "FB: signed in as " + account["name"] : "FB: sign-in failed: " + r.Error);
@@ -89,6 +108,7 @@ namespace Facebook.Unity
         {
             IsLoggedIn = false;
             granted.Clear();
+            File.Delete(SignInFile);
             Debug.Log("FB: signed out");
         }
     }

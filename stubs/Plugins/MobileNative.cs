@@ -1,4 +1,5 @@
-// Stand-in for the native dialogs plugin's rate-us dialog (MNFeaturePreview, MobileNativeRateUs, MNDialogResult).
+// Stand-in for the native dialogs plugin's rate-us dialog (MNFeaturePreview, MobileNativeRateUs, MNDialogResult): the
+// dialog shows until one of its buttons is pressed (Press); RATED opens the android store page, as the native dialog does.
 using System;
 using UnityEngine;
 
@@ -8,8 +9,7 @@ public class MNFeaturePreview : MonoBehaviour { }
 
 public class MobileNativeRateUs
 {
-    /// <summary>The button the user presses in the dialog.</summary>
-    public static MNDialogResult answer = MNDialogResult.REMIND;
+    static MobileNativeRateUs showing;
 
     public event Action<MNDialogResult> OnComplete;
     readonly string title, message;
@@ -26,8 +26,18 @@ public class MobileNativeRateUs
 
     public void Start()
     {
-        Debug.Log("Rate dialog: " + title + " - " + message + " -> " + answer);
-        if (answer == MNDialogResult.RATED && !string.IsNullOrEmpty(androidAppUrl)) Application.OpenURL(androidAppUrl);
-        OnComplete?.Invoke(answer);
+        Debug.Log("Rate dialog: " + title + " - " + message);
+        showing = this;
+    }
+
+    /// <summary>Presses that button of the dialog showing; false when none shows.</summary>
+    public static bool Press(MNDialogResult answer)
+    {
+        var d = showing;
+        if (d == null) return false;
+        showing = null;
+        if (answer == MNDialogResult.RATED && !string.IsNullOrEmpty(d.androidAppUrl)) Application.OpenURL(d.androidAppUrl);
+        d.OnComplete?.Invoke(answer);
+        return true;
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for the game's account server: accounts and coins kept in memory, served over HTTP on 127.0.0.1.
+// Stand-in for the game's account server: accounts and coins kept in memory and, when given one, in a JSON file (read at
+// the start, written after each change), served over HTTP on 127.0.0.1.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,12 +26,17 @@ namespace Stubs
         readonly HttpListener listener = new HttpListener();
         readonly List<Account> accounts = new List<Account>();
         readonly object gate = new object();
+        readonly string file;
+        static readonly JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
         Thread thread;
 
-        public GameServer(int port)
+        /// <summary>The accounts kept in file (null: in memory only).</summary>
+        public GameServer(int port, string file = null)
         {
             this.port = port;
+            this.file = file;
             listener.Prefixes.Add(Url);
+            if (file != null && File.Exists(file)) accounts.AddRange(JsonSerializer.Deserialize<List<Account>>(File.ReadAllText(file), options));
         }
 
         public string Url => "http://127.0.0.1:" + port + "/";
@@ -99,6 +105,13 @@ namespace Stubs
         static Dictionary<string, object> Ok(string message, Account a) => new Dictionary<string, object>
             { ["ResultCode"] = "1", ["Message"] = message, ["user_id"] = a.id, ["username"] = a.username, ["coins"] = a.coins };
 
+        void Save()
+        {
+            if (file == null) return;
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, JsonSerializer.Serialize(accounts, options));
+        }
+
         static string Hash(string password) => Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(password)));
 
         Account ByName(string name) => accounts.FirstOrDefault(a => string.Equals(a.username, name, StringComparison.OrdinalIgnoreCase));
@@ -127,6 +140,7 @@ namespace Stubs
                     if (ByEmail(V("email")) != null) return Refuse("Email already registered");
                     a = new Account { id = accounts.Count + 1, firstname = V("firstname"), lastname = V("lastname"), username = V("username"), email = V("email"), passwordHash = Hash(f["password"]), coins = coins };
                     accounts.Add(a);
+                    Save();
                     return Ok("Registered successfully", a);
                 case "login/users":
                     a = ByName(V("username")) ?? ByEmail(V("username"));
@@ -141,12 +155,14 @@ namespace Stubs
                     if (a != null && a.facebookId == null)
                     {
                         a.facebookId = V("facebook_id");
+                        Save();
                         return Ok("Facebook linked", a);
                     }
                     string name = V("username");
                     for (int n = 2; ByName(name) != null; n++) name = V("username") + " " + n;
                     a = new Account { id = accounts.Count + 1, firstname = V("firstname"), lastname = V("lastname"), username = name, email = a == null ? V("email") : "", facebookId = V("facebook_id"), coins = coins };
                     accounts.Add(a);
+                    Save();
                     return Ok("Registered with Facebook", a);
                 case "login/forgot_password":
                     return ByEmail(V("email")) != null
@@ -158,6 +174,7 @@ namespace Stubs
                     if (path == "coins/add") a.coins += coins;
                     else if (a.coins < coins) return Refuse("Not enough coins");
                     else a.coins -= coins;
+                    Save();
                     return Ok(path == "coins/add" ? "Coins added" : "Coins deducted", a);
             }
         }
