@@ -8,7 +8,7 @@ using UnityEngine.UI;
 
 public partial class GameScene
 {
-    public const int Rows = 60, Cols = 30, MazeRows = 19, MazeCols = 41;
+    public const int Rows = 55, Cols = 30, MazeRows = 19, MazeCols = 41;
     public GameObject root;
     /// <summary>Where the commands print (the engine's log sink by default).</summary>
     public Action<string> Out = s => Engine.LogSink(s);
@@ -149,7 +149,7 @@ public partial class GameScene
         var reg = m.AddComponent<RegisterData>();
         var gpl = m.AddComponent<GamePlayLogin>();
         var lb = m.AddComponent<LeaderboardManage>();
-        m.AddComponent<RateManage>();
+        m.AddComponent<RateManage>().androidAppUrl = "market://details?id=com.valrenia.jackminer";
         m.AddComponent<Custom_Sharing>().iconShare = new Texture2D(16, 16);
         var iap = m.AddComponent<Prime31.InAppPurchseManage>();
         var val = m.AddComponent<Validation>();
@@ -165,10 +165,10 @@ public partial class GameScene
         gui.RepairPrice = 3;
 
         // Game data: mineral ranges (type, count, first row, last row), the kinds of content, sell prices, missions.
-        int[,] ranges = { { 1, 60, 1, 20 }, { 2, 40, 3, 25 }, { 3, 40, 5, 30 }, { 4, 30, 10, 35 }, { 5, 4, 40, 60 }, { 6, 25, 15, 40 },
-            { 7, 20, 20, 45 }, { 8, 12, 20, 50 }, { 9, 8, 35, 60 }, { 10, 12, 25, 55 }, { 11, 10, 25, 55 }, { 12, 8, 40, 60 },
-            { 13, 100, 6, 60 }, { 14, 50, 15, 60 }, { 15, 25, 4, 60 }, { 16, 12, 15, 60 }, { 17, 2, 10, 60 }, { 18, 2, 10, 60 },
-            { 19, 2, 10, 60 }, { 20, 2, 10, 60 }, { 21, 2, 10, 60 }, { 22, 3, 2, 12 }, { 23, 3, 2, 12 }, { 24, 3, 2, 12 }, { 25, 3, 2, 12 }, { 26, 3, 2, 12 } };
+        int[,] ranges = { { 1, 60, 1, 20 }, { 2, 40, 3, 25 }, { 3, 40, 5, 30 }, { 4, 30, 10, 35 }, { 5, 4, 40, 55 }, { 6, 25, 15, 40 },
+            { 7, 20, 20, 45 }, { 8, 12, 20, 50 }, { 9, 8, 35, 55 }, { 10, 12, 25, 55 }, { 11, 10, 25, 55 }, { 12, 8, 40, 55 },
+            { 13, 100, 6, 55 }, { 14, 50, 15, 55 }, { 15, 25, 4, 55 }, { 16, 12, 15, 55 }, { 17, 2, 10, 55 }, { 18, 2, 10, 55 },
+            { 19, 2, 10, 55 }, { 20, 2, 10, 55 }, { 21, 2, 10, 55 }, { 22, 3, 2, 12 }, { 23, 3, 2, 12 }, { 24, 3, 2, 12 }, { 25, 3, 2, 12 }, { 26, 3, 2, 12 } };
         mine.mineralsSpawnObj = Enumerable.Range(0, ranges.GetLength(0)).Select(i => new MineralsSpawnRange
         { mineralsIndex = (Minerals.mineralType)ranges[i, 0], totalItem = ranges[i, 1], minRow = ranges[i, 2], maxRow = ranges[i, 3] }).ToList();
         pd.MineItem = new int[11];
