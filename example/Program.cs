@@ -37,7 +37,7 @@ public partial class GameScene
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
     /// <summary>Runs one command: wait S, press/release D, click TYPE METHOD [ARG], type TYPE.FIELD[I] TEXT,
-    /// toggle TYPE.FIELD[I] | toggle NAME, rate RATED|REMIND|DECLINED, show, map.</summary>
+    /// toggle TYPE.FIELD[I] | toggle NAME, open NAME, rate RATED|REMIND|DECLINED, show, map.</summary>
     public void Do(string line)
     {
         var w = line.Trim().Split(new[] { ' ' }, 2);
@@ -51,6 +51,7 @@ public partial class GameScene
                 case "click": Click(rest.Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries)); break;
                 case "type": var p = rest.Split(new[] { ' ' }, 2); Type(p[0], p.Length > 1 ? p[1] : ""); break;
                 case "toggle": Toggle(rest); break;
+                case "open": Open(rest); break;
                 case "rate": Rate(rest); break;
                 case "show": Show(); break;
                 case "map": Map(); break;
@@ -84,7 +85,7 @@ public partial class GameScene
     void Click(string[] a)
     {
         if (a.Length < 2) { Out("click TYPE METHOD [ARG]"); return; }
-        if (NewGridSpawner.instance.loadingPanelObject.activeInHierarchy) { Out("the loading panel covers the screen"); return; }
+        if (Covered()) return;
         var c = Target(a[0]);
         if (c == null) return;
         int n = a.Length > 2 ? 1 : 0;
@@ -95,6 +96,22 @@ public partial class GameScene
         var pt = n == 1 ? m.GetParameters()[0].ParameterType : null;
         var r = m.Invoke(c, n == 0 ? null : new[] { pt == typeof(string) ? a[2] : Convert.ChangeType(a[2], pt, Inv) });
         if (r is IEnumerator e) ((MonoBehaviour)c).StartCoroutine(e);
+    }
+
+    bool Covered()
+    {
+        bool covered = NewGridSpawner.instance.loadingPanelObject.activeInHierarchy;
+        if (covered) Out("the loading panel covers the screen");
+        return covered;
+    }
+
+    // Shows the scene's object of that name, as the scene's own buttons do (the menu's Log In and Register, the in-game tabs).
+    void Open(string name)
+    {
+        if (Covered()) return;
+        var g = Find(name);
+        if (g == null) Out("no object named " + name);
+        else g.SetActive(true);
     }
 
     void Rate(string answer)

@@ -491,8 +491,13 @@ public class JobTests : GameTest
         Assert.True(PlayerLoginData.isLogin);
         Assert.Equal("User name : " + user, Txt("userName"));
         Assert.Equal(user, PlayerPrefs.GetString("UserNameLogin"));
+        Do("click RegisterData LogOut", "open LoginPanel", "type RegisterData.loginField[0] " + user, "type RegisterData.loginField[1] wrong", "click RegisterData LoginClick", "wait 0.1");
+        Assert.True(Shown("loginWarnTxt"));
+        Assert.Equal("Wrong password", Txt("loginWarnTxt"));
         Do("type RegisterData.forgotPwdField[0] " + user + "@mail.test", "click RegisterData ForgotPwdClick", "wait 0.1");
+        Assert.True(Shown("forgotWarnTxt"));
         Assert.Equal("Password reset mail sent to " + user + "@mail.test", Txt("forgotWarnTxt"));
+        Do("type RegisterData.loginField[1] pw123", "click RegisterData LoginClick", "wait 0.1");
         Restart();
         Do("wait 1.5");
         Assert.True(PlayerLoginData.isLogin);
