@@ -18,12 +18,12 @@ public class ButtonShakeAnim : MonoBehaviour {
     }
 
     /// <summary>
-    /// Pausing alone would freeze the scale mid-pulse, so localScale is reset to one straight
-    /// after.
+    /// The loop is cancelled, as OnEnable starts a new one, and localScale is reset to one
+    /// straight after, so the scale is not left mid-pulse.
     /// </summary>
     private void OnDisable()
     {
-        LeanTween.pause(Pid);
+        LeanTween.cancel(Pid);
         gameObject.transform.localScale = Vector3.one;
     }
     

@@ -167,7 +167,8 @@ public class DailyRewardmanage : MonoBehaviour
     {
         AudioManager.instance.ClickEvent();
         LeanTween.move(dailyRewardObj.GetComponent<RectTransform>(), new Vector3(0f, 1550f, 0f), 0.8f).setEase(LeanTweenType.easeInBack);
-        GuiManage.instance.AddMoney(dailyCoinsValue[rewardDay - 1]);
+        if (isGetreward == 1)
+            GuiManage.instance.AddMoney(dailyCoinsValue[rewardDay - 1]);
         isGetreward = 0;
 
     }

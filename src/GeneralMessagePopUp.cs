@@ -16,6 +16,7 @@ public class GeneralMessagePopUp : MonoBehaviour {
     private void Awake()
     {
         _instance = this;
+        isPopUpShow = false;
     }
 
 

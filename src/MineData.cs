@@ -68,7 +68,7 @@ public class MineData : MonoBehaviour
                 int minIndex = (mineralsSpawnObj[i].minRow - 1) * NewGridSpawner.instance.GridCollumns;
                 int maxIndex = (mineralsSpawnObj[i].maxRow - 1) *NewGridSpawner.instance.GridCollumns + NewGridSpawner.instance.GridCollumns;
                 int totalRange = maxIndex - minIndex;
-                storeValue = mineListIndex.FindAll(x => x >= minIndex && !(x > maxIndex)).Count;
+                storeValue = mineListIndex.FindAll(x => x >= minIndex && x < maxIndex).Count;
                 int availableTile =  totalRange - storeValue;
                 int genertateRandomNumber = availableTile > mineralsSpawnObj[i].totalItem ? mineralsSpawnObj[i].totalItem : availableTile;
                 GenerateUniqueRandomNumber(genertateRandomNumber, minIndex, maxIndex, (int)mineralsSpawnObj[i].mineralsIndex);

@@ -46,13 +46,15 @@ public class MissionManage : MonoBehaviour
     List<int> missionCompleteList = new List<int>();
 
     /// <summary>
-    /// This is static, so it is shared by every instance. While it is true, no new pop-up sequence
-    /// is started; missions that finish in the meantime only join the queue.
+    /// This is static, so it is shared by every instance; a new instance starts with no sequence
+    /// showing. While it is true, no new pop-up sequence is started; missions that finish in the
+    /// meantime only join the queue.
     /// </summary>
     public static bool isMissionShow;
     private void Awake()
     {
         instance = this;
+        isMissionShow = false;
     }
 
     /// <summary>

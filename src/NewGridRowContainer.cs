@@ -249,17 +249,16 @@ public class NewGridRowContainer : MonoBehaviour {
 		int row = PlayerMovement.instance.currentRow;
 		int colom = PlayerMovement.instance.curentColom;
 
-		// Clamped to last indexes, but the loops use <, so the last row and column in range are
-		// never upgraded; near an edge the clamped maximum excludes that edge too.
+		// Clamped to last indexes, which the loops include.
 		int firstMin = Mathf.Clamp (row - range, 0, totalRow);
 		int secondMin = Mathf.Clamp (colom - range, 0, totalColom);
 
 		int firstMax = Mathf.Clamp (row + range, 0, totalRow);
 		int secondMax = Mathf.Clamp (colom + range, 0, totalColom);
 
-		for (int i = firstMin; i < firstMax; i++) {
+		for (int i = firstMin; i <= firstMax; i++) {
 
-			for (int j = secondMin; j < secondMax; j++) {
+			for (int j = secondMin; j <= secondMax; j++) {
 
 				gridRows [i].tiles [j].UpgradeResources ();
 
@@ -279,10 +278,9 @@ public class NewGridRowContainer : MonoBehaviour {
 		int row = PlayerMovement.instance.MazecurrentRow;
 		int colom = PlayerMovement.instance.MazecurentColom;
 
-		// colorIndex is not used; the colour is always 2.
 		blastRange = range;
 		for (int p = 1; p <= 2; p++) {
-			MazeTile (row, colom, p, 2);
+			MazeTile (row, colom, p, colorIndex);
 		}
 	}
 

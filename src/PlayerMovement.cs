@@ -311,8 +311,9 @@ public class PlayerMovement : MonoBehaviour
                 }
                 break;
             case 4:
-                // In row 0 an upward move skips the tile check, since there is no row -1 to read.
-                if (currentRow == 0) { return true; }
+                // In row 0 (the maze's own row while inside it) an upward move skips the tile check, since
+                // there is no row -1 to read.
+                if ((SpecialPower.isMazeSpecial ? MazecurrentRow : currentRow) == 0) { return true; }
                 if (!SpecialPower.isMazeSpecial)
                 {
                     MineIndex = NewGridSpawner.instance.gridRowsContainer.gridRows[currentRow - 1].tiles[curentColom].mineValue;
@@ -500,6 +501,7 @@ public class PlayerMovement : MonoBehaviour
     public void BackGroundReset()
     {
         currentBgPos = Vector3.zero;
+        bgPos = currentBgPos;
         BackgroundScroll(0);
     }
 

@@ -92,8 +92,13 @@ public class RegisterData : MonoBehaviour
     {
 
         var dict = Json.Deserialize(result.RawResult) as Dictionary<string, object>;
+        // A failed request has no profile; the email is missing when its permission was declined.
+        if (dict == null || !dict.ContainsKey("id"))
+            return;
+        object email;
+        dict.TryGetValue("email", out email);
 
-        WebServiceManagement._instance.FacebookLoginUser(dict["id"].ToString(), dict["first_name"].ToString(), dict["last_name"].ToString(), dict["name"].ToString(), dict["email"].ToString(), 0);
+        WebServiceManagement._instance.FacebookLoginUser(dict["id"].ToString(), dict["first_name"].ToString(), dict["last_name"].ToString(), dict["name"].ToString(), email == null ? string.Empty : email.ToString(), 0);
     }
     public void FacebookBtnClickEvent()
     {

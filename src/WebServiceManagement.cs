@@ -125,10 +125,21 @@ public class WebServiceManagement : MonoBehaviour
             {
                 Debug.Log((www.error));
                 LoadingAnimationManage(false);
+                GamePlayLoadImageManage(false);
             }
             else
             {
-                OnDeserialize(www.text, webserviceData[0].actionEvents);
+                try
+                {
+                    OnDeserialize(www.text, webserviceData[0].actionEvents);
+                }
+                catch (System.Exception e)
+                {
+                    // An answer that isn't the expected JSON ends like a network error, so the queue goes on.
+                    Debug.Log(e.Message);
+                    LoadingAnimationManage(false);
+                    GamePlayLoadImageManage(false);
+                }
             }
             webserviceData.RemoveAt(0);
             isLock = false;

@@ -522,6 +522,11 @@ public class JobTests : GameTest
         Assert.Equal("User name : Kim " + id, Txt("userName"));
         Do("click RegisterData LogOut");
         Assert.False(Facebook.Unity.FB.IsLoggedIn || PlayerLoginData.isLogin);
+        // Signed in again with the email permission declined: the profile comes without an email.
+        Facebook.Unity.FB.LogInWithReadPermissions(new[] { "public_profile" });
+        Restart();
+        Do("wait 1.5");
+        Assert.True(PlayerLoginData.isLogin);
     }
 
     [Fact]

@@ -354,6 +354,47 @@ public class RuleTests : GameTest
         Assert.False(PlayerLoginData.isLogin);
     }
 
+    // A server on a free port that answers one request with a page that isn't JSON.
+    static string PageServer()
+    {
+        string url = "http://127.0.0.1:" + Stubs.GameServer.FreePort() + "/";
+        var listener = new System.Net.HttpListener();
+        listener.Prefixes.Add(url);
+        listener.Start();
+        new System.Threading.Thread(() =>
+        {
+            var ctx = listener.GetContext();
+            byte[] page = System.Text.Encoding.UTF8.GetBytes("<html>down for maintenance</html>");
+            ctx.Response.OutputStream.Write(page, 0, page.Length);
+            ctx.Response.Close();
+            listener.Close();
+        }) { IsBackground = true }.Start();
+        return url;
+    }
+
+    [Fact]
+    public void AFailedOrUnreadableServerAnswerHidesTheWaitAndFreesTheQueue()
+    {
+        Do("wait 1");
+        string user = NewUser();
+        Register("RegisterData", user, user + "@example.com");
+        var web = WebServiceManagement._instance;
+        string server = web.serverAddress;
+        try
+        {
+            Prime31.IAP.payForTests = true;
+            web.serverAddress = "http://127.0.0.1:" + Stubs.GameServer.FreePort() + "/";
+            Do("click InAppPurchseManage BuyPack1", "wait 0.1");
+            Assert.False(web.gamePlayLoadingAnimation.activeSelf);
+            web.serverAddress = PageServer();
+            Do("click InAppPurchseManage BuyPack1", "wait 0.1");
+            web.serverAddress = server;
+            Do("click InAppPurchseManage BuyPack1", "wait 0.1");
+        }
+        finally { Prime31.IAP.payForTests = false; }
+        Assert.Equal(25000, PlayerLoginData.totalCoins);
+    }
+
     [Fact]
     public void AnUnpaidPackAddsNoCoinsAndSendsNothing()
     {
@@ -394,6 +435,18 @@ public class RuleTests : GameTest
         Assert.Equal(1000 - 70 - 240, MoneyManage.totalMoney);
         Do("click GuiManage RefuelClick", "click GuiManage RepairClick");
         Assert.Equal(1000 - 70 - 240, MoneyManage.totalMoney);
+    }
+
+    [Fact]
+    public void InTheMazeTheTileAboveIsCheckedFromTheMazesOwnRow()
+    {
+        Play();
+        Put(0, 15, 25);
+        Step("Down");
+        Do("click PowerStart SpecialPowerClick", "wait 0.1");
+        Vector3 start = Pm.transform.position;
+        Step("Up");
+        Assert.Equal(start, Pm.transform.position);
     }
 
     [Fact]

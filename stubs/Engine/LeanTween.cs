@@ -174,6 +174,8 @@ public class LeanTween
 
     /// <summary>Stops the tween where it is; resume is not offered, so the tween is dropped.</summary>
     public static void pause(int uniqueId) { tweens.RemoveAll(d => d.id == uniqueId); }
+    /// <summary>Stops the tween where it is and drops it.</summary>
+    public static void cancel(int uniqueId) { tweens.RemoveAll(d => d.id == uniqueId); }
 
     internal static void Update(float dt)
     {
