@@ -7,7 +7,7 @@ public class CoinCollect : MonoBehaviour {
 	void Start () {
         // Each coin spawns its own minimap marker as a child, so the marker hides together with
         // the coin.
-        GameObject obj = Instantiate(coinMinimap) as GameObject;
+        GameObject obj = Instantiate(coinMinimap);
         obj.transform.SetParent(transform);
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localScale= Vector3.one;

@@ -100,7 +100,7 @@ public class MissionManage : MonoBehaviour
 
         for (int i = 0; i < missionObj.Count; i++)
         {
-            GameObject spawn = Instantiate(missionSpawnObj, missionSpawnObj.transform.position, Quaternion.identity) as GameObject;
+            GameObject spawn = Instantiate(missionSpawnObj, missionSpawnObj.transform.position, Quaternion.identity);
             spawn.transform.SetParent(misisonParent);
             spawn.transform.localScale = Vector3.one;
             // The row name is its index as a string. Test parses it back, so the name must stay a

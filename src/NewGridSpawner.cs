@@ -93,7 +93,7 @@ public class NewGridSpawner : MonoBehaviour {
 
 			for (int j = 0; j < GridCollumns; j++) {
 
-				GameObject gridTile = (GameObject)Instantiate (prefabObj, StartPos, Quaternion.identity);
+				GameObject gridTile = Instantiate (prefabObj, StartPos, Quaternion.identity);
 
 				NewGridTile t = gridTile.GetComponent<NewGridTile> ();
 				// SetIndexes takes column first, then row. tileIndex is a running number across
@@ -146,7 +146,7 @@ public class NewGridSpawner : MonoBehaviour {
 
 			for (int j = 0; j < GridCollumns; j++) {
 
-				GameObject gridTile = (GameObject)Instantiate (prefabObj, StartPos, Quaternion.identity);
+				GameObject gridTile = Instantiate (prefabObj, StartPos, Quaternion.identity);
 
 				NewGridTile t = gridTile.GetComponent<NewGridTile> ();
 				gridRowsContainer.gridRows [i].tiles [j] = t;

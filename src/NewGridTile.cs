@@ -320,7 +320,7 @@ public class NewGridTile : MonoBehaviour {
 	{
 		if (colorIndex != 2) 
 		{
-			GameObject blast = (GameObject)Spawner.Spawn (laserBlastParti, transform.position, Quaternion.identity);
+			GameObject blast = Spawner.Spawn (laserBlastParti, transform.position, Quaternion.identity);
 			blast.transform.SetParent (transform);
 			blast.transform.localPosition = Vector3.zero;
 			blast.transform.localScale = Vector3.one;
@@ -474,10 +474,10 @@ public class NewGridTile : MonoBehaviour {
 		{
 			return;
 		}
-		GameObject spBtn = (GameObject)Spawner.Spawn (drilMine, transform.position, Quaternion.identity);
-		spBtn.transform.SetParent (transform);
-		spBtn.transform.localPosition = Vector3.zero;
-		spBtn.transform.localScale = Vector3.one;
+		GameObject effect = Spawner.Spawn (drilMine, transform.position, Quaternion.identity);
+		effect.transform.SetParent (transform);
+		effect.transform.localPosition = Vector3.zero;
+		effect.transform.localScale = Vector3.one;
 	}
 
 	private void DrillStone()
@@ -486,10 +486,10 @@ public class NewGridTile : MonoBehaviour {
 		{
 			return;
 		}
-		GameObject spBtn = (GameObject)Spawner.Spawn (drilStone, transform.position, Quaternion.identity);
-		spBtn.transform.SetParent (transform);
-		spBtn.transform.localPosition = Vector3.zero;
-		spBtn.transform.localScale = Vector3.one;
+		GameObject effect = Spawner.Spawn (drilStone, transform.position, Quaternion.identity);
+		effect.transform.SetParent (transform);
+		effect.transform.localPosition = Vector3.zero;
+		effect.transform.localScale = Vector3.one;
 	}
 
 	private void SmokeDrillMine()
@@ -498,10 +498,10 @@ public class NewGridTile : MonoBehaviour {
 		{
 			return;
 		}
-		GameObject spBtn = (GameObject)Spawner.Spawn (drillMineSmoke, transform.position, Quaternion.identity);
-		spBtn.transform.SetParent (transform);
-		spBtn.transform.localPosition = Vector3.zero;
-		spBtn.transform.localScale = Vector3.one;
+		GameObject effect = Spawner.Spawn (drillMineSmoke, transform.position, Quaternion.identity);
+		effect.transform.SetParent (transform);
+		effect.transform.localPosition = Vector3.zero;
+		effect.transform.localScale = Vector3.one;
 	}
 
 	private void SmokeDrillStone()
@@ -510,10 +510,10 @@ public class NewGridTile : MonoBehaviour {
 		{
 			return;
 		}
-		GameObject spBtn = (GameObject)Spawner.Spawn (drilStoneSmoke, transform.position, Quaternion.identity);
-		spBtn.transform.SetParent (transform);
-		spBtn.transform.localPosition = Vector3.zero;
-		spBtn.transform.localScale = Vector3.one;
+		GameObject effect = Spawner.Spawn (drilStoneSmoke, transform.position, Quaternion.identity);
+		effect.transform.SetParent (transform);
+		effect.transform.localPosition = Vector3.zero;
+		effect.transform.localScale = Vector3.one;
 	}
 
 	private void SonarParticle()
@@ -522,10 +522,10 @@ public class NewGridTile : MonoBehaviour {
 		{
 			return;
 		}
-		GameObject spBtn = (GameObject)Spawner.Spawn (sonarPulseParti, transform.position, Quaternion.identity);
-		spBtn.transform.SetParent (transform);
-		spBtn.transform.localPosition = Vector3.zero;
-		spBtn.transform.localScale = Vector3.one;
+		GameObject effect = Spawner.Spawn (sonarPulseParti, transform.position, Quaternion.identity);
+		effect.transform.SetParent (transform);
+		effect.transform.localPosition = Vector3.zero;
+		effect.transform.localScale = Vector3.one;
 	}
 
 	private void BlastExplositionParicle()
@@ -534,10 +534,10 @@ public class NewGridTile : MonoBehaviour {
 		{
 			return;
 		}
-		GameObject spBtn = (GameObject)Spawner.Spawn (blastExploParti, transform.position, Quaternion.identity);
-		spBtn.transform.SetParent (transform);
-		spBtn.transform.localPosition = Vector3.zero;
-		spBtn.transform.localScale = Vector3.one;
+		GameObject effect = Spawner.Spawn (blastExploParti, transform.position, Quaternion.identity);
+		effect.transform.SetParent (transform);
+		effect.transform.localPosition = Vector3.zero;
+		effect.transform.localScale = Vector3.one;
 	}
 
 	/// <summary>

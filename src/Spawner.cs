@@ -4,6 +4,6 @@ public static class Spawner
 {
     public static GameObject Spawn(GameObject prefab, Vector3 position, Quaternion rotation)
     {
-        return (GameObject)Object.Instantiate(prefab, position, rotation);
+        return Object.Instantiate(prefab, position, rotation);
     }
 }
