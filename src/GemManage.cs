@@ -12,8 +12,8 @@ public class GemManage : MonoBehaviour
 
 
     /// <summary>
-    /// Mine indices 17 to 21 map to gem entries 0 to 4 in GemData. Any other index does nothing, so
-    /// entry 5 is never paid here.
+    /// Mine indices Poudretteite to Painite map to gem entries 0 to 4 in GemData. Any other index
+    /// does nothing, so entry 5 is never paid here.
     /// </summary>
     public void GemPopUpShow(int mineIndex)
     {
@@ -21,7 +21,7 @@ public class GemManage : MonoBehaviour
         string messag = string.Empty, priceText=string.Empty;
         switch (mineIndex)
         {
-            case 17:
+            case (int)Minerals.mineralType.Poudretteite:
 
                 
                 messag = GemData.gemDetail[0];
@@ -33,7 +33,7 @@ public class GemManage : MonoBehaviour
                 GeneralMessagePopUp._instance.GemPopUpShow(messag, numTitle,priceText, 7f);
                 break;
 
-            case 18:
+            case (int)Minerals.mineralType.Tanzanite:
 
                 messag = GemData.gemDetail[1];
                 priceText = "$" + GemData.gemPrice[1];
@@ -42,7 +42,7 @@ public class GemManage : MonoBehaviour
                 MissionManage.instance.UpdateMission(16, 1);
                 GeneralMessagePopUp._instance.GemPopUpShow(messag, numTitle, priceText,7f);
                 break;
-            case 19:
+            case (int)Minerals.mineralType.RedBeryl:
 
                 messag = GemData.gemDetail[2];
                 priceText = "$" + GemData.gemPrice[2];
@@ -50,7 +50,7 @@ public class GemManage : MonoBehaviour
                 MissionManage.instance.UpdateMission(16, 1);
                 GeneralMessagePopUp._instance.GemPopUpShow(messag, numTitle, priceText,7f);
                 break;
-            case 20:
+            case (int)Minerals.mineralType.Jadeite:
 
                 messag = GemData.gemDetail[3];
                 priceText = "$" + GemData.gemPrice[3];
@@ -58,7 +58,7 @@ public class GemManage : MonoBehaviour
                 MissionManage.instance.UpdateMission(16, 1);
                 GeneralMessagePopUp._instance.GemPopUpShow(messag,numTitle, priceText,7f);
                 break;
-            case 21:
+            case (int)Minerals.mineralType.Painite:
                 messag = GemData.gemDetail[4];
                 priceText = "$" + GemData.gemPrice[4];
                 GuiManage.instance.AddMoney(GemData.gemPrice[4]);

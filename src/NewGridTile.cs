@@ -109,15 +109,15 @@ public class NewGridTile : MonoBehaviour {
 			isMine = false;
 		}
 		else {
-			// An already dug tile (colorIndex 2) never becomes stone, even with content 13 or 14.
-			// Such a value then falls through to the fuel, mine, gem and power checks instead.
-			if(colorIndex != 2 && (num == 13 || num == 14))
+			// An already dug tile (colorIndex 2) never becomes stone, even with stone or heavy stone
+			// content. Such a value then falls through to the fuel, mine, gem and power checks instead.
+			if(colorIndex != 2 && (num == (int)Minerals.mineralType.Stone || num == (int)Minerals.mineralType.HeavyStone))
 			{
 				isStone = true;
-				if(num == 13)
+				if(num == (int)Minerals.mineralType.Stone)
 				{
 					// How hard the stone is to drill comes from the drill upgrade values: index 1
-					// for 13 and index 2 for 14.
+					// for stone and index 2 for heavy stone.
 					stoneDrillIndex = (int) DrillUpgrade.itemValue[1];
 				}
 				else
@@ -125,7 +125,7 @@ public class NewGridTile : MonoBehaviour {
 					stoneDrillIndex = (int) DrillUpgrade.itemValue[2];
 				}
 			}
-			else if (num == 15 || num == 16) {
+			else if (num == (int)Minerals.mineralType.Fuel || num == (int)Minerals.mineralType.BigFuel) {
 				isFuel = true;
 			} else if (PlayerData.instance.mineDataIndex.Contains (num)) {
 				isMine = true;
@@ -250,9 +250,9 @@ public class NewGridTile : MonoBehaviour {
 			}
 			if (isStone) 
 			{
-				// This reads mineValue before it is reset to 0. Content 13 costs 5 health and
-				// content 14 costs 10.
-				if (mineValue == 13) 
+				// This reads mineValue before it is reset to 0. Stone costs 5 health and heavy
+				// stone costs 10.
+				if (mineValue == (int)Minerals.mineralType.Stone) 
 				{
 					PlayerData.instance.DecreaseHealth (5.0f);
 					MissionManage.instance.UpdateMission (20, 1);
@@ -355,23 +355,23 @@ public class NewGridTile : MonoBehaviour {
 		spBtn.transform.SetParent (transform);
 		spBtn.transform.localPosition = Vector3.zero;
 		spBtn.transform.localScale = Vector3.one;
-		// Power content 22 to 26 maps to button images 0 to 4. Any other value leaves the image
-		// unset.
+		// Power content Sonar_SP to SuperCharge_SP maps to button images 0 to 4. Any other value
+		// leaves the image unset.
 		switch(mIndex)
 		{
-		case 22:
+		case (int)Minerals.mineralType.Sonar_SP:
 			spBtn.GetComponent<PowerStart> ().PowerImageSet (0);
 			break;
-		case 23:
+		case (int)Minerals.mineralType.Laser_SP:
 			spBtn.GetComponent<PowerStart> ().PowerImageSet (1);
 			break;
-		case 24:
+		case (int)Minerals.mineralType.UpgradeResource_SP:
 			spBtn.GetComponent<PowerStart> ().PowerImageSet (2);
 			break;
-		case 25:
+		case (int)Minerals.mineralType.Maze_SP:
 			spBtn.GetComponent<PowerStart> ().PowerImageSet (3);
 			break;
-		case 26:
+		case (int)Minerals.mineralType.SuperCharge_SP:
 			spBtn.GetComponent<PowerStart> ().PowerImageSet (4);
 			break;
 		}
@@ -417,7 +417,7 @@ public class NewGridTile : MonoBehaviour {
 			}
 			if(isStone)
 			{
-				if(mineValue == 13)
+				if(mineValue == (int)Minerals.mineralType.Stone)
 				{
 					MissionManage.instance.UpdateMission(20,1);
 				}
@@ -437,7 +437,7 @@ public class NewGridTile : MonoBehaviour {
 			}
 			if(isStone)
 			{
-				if(mineValue == 13)
+				if(mineValue == (int)Minerals.mineralType.Stone)
 				{
 					MissionManage.instance.UpdateMission(20,1);
 				}

@@ -243,7 +243,7 @@ public class PlayerData : MonoBehaviour
     public void AddFuelBarrel(int itmIndex)
     {
         MissionManage.instance.UpdateMission(22, 1);
-        if (itmIndex == 15)
+        if (itmIndex == (int)Minerals.mineralType.Fuel)
         {
             // A small barrel adds 25% of the upgraded tank size, clamped to that size; with a tank
             // of 100 and 90 left, fuel becomes 100.
@@ -254,7 +254,7 @@ public class PlayerData : MonoBehaviour
 				PlayerPrefs.SetInt("SmallFuelBarrel", 1);
 			}
         }
-        else if (itmIndex == 16)
+        else if (itmIndex == (int)Minerals.mineralType.BigFuel)
         {
             fuelCapacity = Mathf.Clamp(fuelCapacity + (FuelUpgrade.itemValue[UpgradeItemIndex.fuelUp_index] * 0.5f), 0, FuelUpgrade.itemValue[UpgradeItemIndex.fuelUp_index]);
             if (PlayerPrefs.GetInt("BigFuelBarrel") == 0)
