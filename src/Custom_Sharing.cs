@@ -32,8 +32,8 @@ public class Custom_Sharing : MonoBehaviour
 
 
 
-        string shareSubject = "#Awesome #game. #enjoying #Jack The Miner \n\n";
-        shareSubject += "#Download now : http://play.google.com/store/apps/details?id=com.valrenia.jackminer";
+        string shareText = "#Awesome #game. #enjoying #Jack The Miner \n\n";
+        shareText += "#Download now : http://play.google.com/store/apps/details?id=com.valrenia.jackminer";
 
 
 
@@ -44,7 +44,7 @@ public class Custom_Sharing : MonoBehaviour
         intentObject.Call<AndroidJavaObject>("setType", "image/*");
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "Jack The Miner");
         intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TITLE"), "Jack The Miner");
-        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareSubject);
+        intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareText);
         
         
         AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");

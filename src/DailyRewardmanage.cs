@@ -57,13 +57,13 @@ public class DailyRewardmanage : MonoBehaviour
         DateTime lastTimePlay = Convert.ToDateTime(lastPlay);
        
         DateTime playTime = DateTime.Now;
-        TimeSpan tsSpawn = playTime.Subtract(lastTimePlay);
+        TimeSpan sinceLastPlay = playTime.Subtract(lastTimePlay);
 
         rewardDay = PlayerPrefs.GetInt("RewardDay");
 
         // Days counts whole 24-hour spans, not calendar days. A gap of 23 hours gives 0, no
         // reward, and PlayDate is not updated.
-        if (tsSpawn.Days==1)
+        if (sinceLastPlay.Days==1)
         {
             rewardDay += 1;
             isGetreward = 1;
@@ -83,7 +83,7 @@ public class DailyRewardmanage : MonoBehaviour
             SetDailyReward();
 
         }
-        else if (tsSpawn.Days >=2)
+        else if (sinceLastPlay.Days >=2)
         {
             dailyRewardObj.SetActive(true);
             rewardDay = 1;

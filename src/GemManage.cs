@@ -17,7 +17,7 @@ public class GemManage : MonoBehaviour
     /// </summary>
     public void GemPopUpShow(int mineIndex)
     {
-        string numTitle = "RARE GEMS";
+        string gemTitle = "RARE GEMS";
         string messag = string.Empty, priceText=string.Empty;
         switch (mineIndex)
         {
@@ -30,7 +30,7 @@ public class GemManage : MonoBehaviour
                 // gem popup is already showing and this one is dropped.
                 GuiManage.instance.AddMoney(GemData.gemPrice[0]);
                 MissionManage.instance.UpdateMission(16, 1);
-                GeneralMessagePopUp._instance.GemPopUpShow(messag, numTitle,priceText, 7f);
+                GeneralMessagePopUp._instance.GemPopUpShow(messag, gemTitle,priceText, 7f);
                 break;
 
             case (int)Minerals.mineralType.Tanzanite:
@@ -40,7 +40,7 @@ public class GemManage : MonoBehaviour
                
                 GuiManage.instance.AddMoney(GemData.gemPrice[1]);
                 MissionManage.instance.UpdateMission(16, 1);
-                GeneralMessagePopUp._instance.GemPopUpShow(messag, numTitle, priceText,7f);
+                GeneralMessagePopUp._instance.GemPopUpShow(messag, gemTitle, priceText,7f);
                 break;
             case (int)Minerals.mineralType.RedBeryl:
 
@@ -48,7 +48,7 @@ public class GemManage : MonoBehaviour
                 priceText = "$" + GemData.gemPrice[2];
                 GuiManage.instance.AddMoney(GemData.gemPrice[2]);
                 MissionManage.instance.UpdateMission(16, 1);
-                GeneralMessagePopUp._instance.GemPopUpShow(messag, numTitle, priceText,7f);
+                GeneralMessagePopUp._instance.GemPopUpShow(messag, gemTitle, priceText,7f);
                 break;
             case (int)Minerals.mineralType.Jadeite:
 
@@ -56,14 +56,14 @@ public class GemManage : MonoBehaviour
                 priceText = "$" + GemData.gemPrice[3];
                 GuiManage.instance.AddMoney(GemData.gemPrice[3]);
                 MissionManage.instance.UpdateMission(16, 1);
-                GeneralMessagePopUp._instance.GemPopUpShow(messag,numTitle, priceText,7f);
+                GeneralMessagePopUp._instance.GemPopUpShow(messag,gemTitle, priceText,7f);
                 break;
             case (int)Minerals.mineralType.Painite:
                 messag = GemData.gemDetail[4];
                 priceText = "$" + GemData.gemPrice[4];
                 GuiManage.instance.AddMoney(GemData.gemPrice[4]);
                 MissionManage.instance.UpdateMission(16, 1);
-                GeneralMessagePopUp._instance.GemPopUpShow(messag, numTitle, priceText,7f); 
+                GeneralMessagePopUp._instance.GemPopUpShow(messag, gemTitle, priceText,7f); 
                 break;
             
         }

@@ -119,7 +119,7 @@ public class GuiManage : MonoBehaviour
     private bool isInventoryShow;
 
     private int warningID;
-    private int lowFuelwarnID;
+    private int lowHealthWarnID;
 
     void Awake()
     {
@@ -802,46 +802,46 @@ public class GuiManage : MonoBehaviour
     {
         MeterTxt.text = deepMeter + " M";
 
-        // _temp is one sixth of the cooler value, and the cooler value must be at least 6 or the
-        // modulo below divides by zero. For example, cooler 600 gives _temp 100.
-        int _temp = (int)CoolerUpgrade.itemValue[UpgradeItemIndex.coolerUp_index] / 6;
+        // _heatSlotDepth is one sixth of the cooler value, and the cooler value must be at least 6
+        // or the modulo below divides by zero. For example, cooler 600 gives _heatSlotDepth 100.
+        int _heatSlotDepth = (int)CoolerUpgrade.itemValue[UpgradeItemIndex.coolerUp_index] / 6;
 
-        // While moveIndex is 1, each whole multiple of _temp, up to the cooler value, lights the
-        // next heat slot. With _temp 100, depth 300 lights slot 3.
-        if ((deepMeter != 0) && (deepMeter % _temp == 0) && ((PlayerMovement.moveIndex == 1) && (deepMeter <= CoolerUpgrade.itemValue[UpgradeItemIndex.coolerUp_index])))
+        // While moveIndex is 1, each whole multiple of _heatSlotDepth, up to the cooler value,
+        // lights the next heat slot. With _heatSlotDepth 100, depth 300 lights slot 3.
+        if ((deepMeter != 0) && (deepMeter % _heatSlotDepth == 0) && ((PlayerMovement.moveIndex == 1) && (deepMeter <= CoolerUpgrade.itemValue[UpgradeItemIndex.coolerUp_index])))
         {
-            int _value = deepMeter / ((int)CoolerUpgrade.itemValue[UpgradeItemIndex.coolerUp_index] / 6);
+            int _heatSlot = deepMeter / _heatSlotDepth;
 
             // Slots above 6 are skipped so the array index stays in range.
-            if (_value < 7)
+            if (_heatSlot < 7)
             {
 
-                heatMeterObj[_value].SetActive(true);
+                heatMeterObj[_heatSlot].SetActive(true);
             }
 
         }
 
-        // While moveIndex is 4, a slot turns off 5 units before each multiple. With _temp 100,
-        // depth 195 turns off slot (195 / 100) + 1 = 2.
-        if ((deepMeter != 0) && (deepMeter % _temp == _temp - 5) && ((PlayerMovement.moveIndex == 4) && (deepMeter <= CoolerUpgrade.itemValue[UpgradeItemIndex.coolerUp_index])))
+        // While moveIndex is 4, a slot turns off 5 units before each multiple. With _heatSlotDepth
+        // 100, depth 195 turns off slot (195 / 100) + 1 = 2.
+        if ((deepMeter != 0) && (deepMeter % _heatSlotDepth == _heatSlotDepth - 5) && ((PlayerMovement.moveIndex == 4) && (deepMeter <= CoolerUpgrade.itemValue[UpgradeItemIndex.coolerUp_index])))
         {
-            int _value = (deepMeter / _temp) + 1;
-            if (_value < 7)
+            int _heatSlot = (deepMeter / _heatSlotDepth) + 1;
+            if (_heatSlot < 7)
             {
-                heatMeterObj[_value].SetActive(false);
+                heatMeterObj[_heatSlot].SetActive(false);
             }
         }
     }
 
     /// <summary>
-    /// Lights every slot up to the depth's layer at once after a teleport. With _temp 100 and depth
-    /// 250, the layer is 3 and slots 0–2 light. This needs the same minimum cooler value of 6.
+    /// Lights every slot up to the depth's layer at once after a teleport. With _heatSlotDepth 100
+    /// and depth 250, the layer is 3 and slots 0–2 light. This needs the same minimum cooler value of 6.
     /// </summary>
     public void TeleportPlayerOverheatLimitShow(int deepMeter)
     {
-        int _temp = (int)CoolerUpgrade.itemValue[UpgradeItemIndex.coolerUp_index] / 6;
+        int _heatSlotDepth = (int)CoolerUpgrade.itemValue[UpgradeItemIndex.coolerUp_index] / 6;
 
-        int _playerHeatLayer = (deepMeter / _temp) + 1;
+        int _playerHeatLayer = (deepMeter / _heatSlotDepth) + 1;
 
         for (int i = 0; i < _playerHeatLayer; ++i)
         {
@@ -1391,13 +1391,13 @@ public class GuiManage : MonoBehaviour
     public void LowHealthWarningImageAnim()
     {
         lowHealthWarningImage.gameObject.SetActive(true);
-        lowFuelwarnID = LeanTween.alpha(lowHealthWarningImage.GetComponent<RectTransform>(), 1f, 1f).setLoopPingPong().id;
+        lowHealthWarnID = LeanTween.alpha(lowHealthWarningImage.GetComponent<RectTransform>(), 1f, 1f).setLoopPingPong().id;
 
     }
 
     public void LowhealthStopWarningImage()
     {
-        LeanTween.pause(lowFuelwarnID);
+        LeanTween.pause(lowHealthWarnID);
         LeanTween.alpha(lowHealthWarningImage.GetComponent<RectTransform>(), .5f, .1f);
         lowHealthWarningImage.gameObject.SetActive(false);
     }
@@ -1435,9 +1435,9 @@ public class GuiManage : MonoBehaviour
     }
 
 
-    public void BuyMoney(int adMoney)
+    public void BuyMoney(int cost)
     {
-        MoneyManage.totalMoney -= adMoney;
+        MoneyManage.totalMoney -= cost;
 
         // The balance never goes below 0; any overspend is dropped.
         if (MoneyManage.totalMoney <= 0)

@@ -107,8 +107,8 @@ public class MazeGridSpawner : MonoBehaviour {
 
 	void ActiveMazeTile ()
 	{
-		int thirdRowcount = gridRowsContainer[specialPowerManage.mazeLevelNo].gridRows.Count;
-		for (int i = 0; i < thirdRowcount; i++) {
+		int rowCount = gridRowsContainer[specialPowerManage.mazeLevelNo].gridRows.Count;
+		for (int i = 0; i < rowCount; i++) {
 
 			int colCount = gridRowsContainer[specialPowerManage.mazeLevelNo].gridRows [i].tiles.Count;
 			for (int j = 0; j < colCount; j++) {

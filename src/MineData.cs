@@ -15,7 +15,7 @@ public class MineData : MonoBehaviour
     [HideInInspector]
     public List<int> mineColorIndex = new List<int>();
 
-    private int storeValue;
+    private int usedTileCount;
 
     private void Awake()
     {
@@ -30,8 +30,8 @@ public class MineData : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("Startgame") == 0)
         {
-            int index = NewGridSpawner.instance.GridRows * NewGridSpawner.instance.GridCollumns;
-            int[] arr = new int[index];
+            int tileCount = NewGridSpawner.instance.GridRows * NewGridSpawner.instance.GridCollumns;
+            int[] arr = new int[tileCount];
 
             mineTileNo = new List<int>(arr);
             mineColorIndex = new List<int>(arr);
@@ -39,12 +39,12 @@ public class MineData : MonoBehaviour
             //Initial Money or money in between restore
             if (PlayerLoginData.isLogin)
             {
-                int storeValue = PlayerLoginData.totalCoins + 200;
-                if (storeValue < 0)
+                int startMoney = PlayerLoginData.totalCoins + 200;
+                if (startMoney < 0)
                 {
-                    storeValue = 0;
+                    startMoney = 0;
                 }
-                PlayerPrefs.SetInt("SaveMoney",storeValue);
+                PlayerPrefs.SetInt("SaveMoney",startMoney);
                 GuiManage.instance.AddMoney(PlayerPrefs.GetInt("SaveMoney"));
             }
             else { GuiManage.instance.AddMoney(200); }
@@ -64,14 +64,14 @@ public class MineData : MonoBehaviour
 
             for(int i =0; i < mineralsSpawnObj.Count; i++)
             {
-                storeValue = 0;
+                usedTileCount = 0;
                 int minIndex = (mineralsSpawnObj[i].minRow - 1) * NewGridSpawner.instance.GridCollumns;
                 int maxIndex = (mineralsSpawnObj[i].maxRow - 1) *NewGridSpawner.instance.GridCollumns + NewGridSpawner.instance.GridCollumns;
                 int totalRange = maxIndex - minIndex;
-                storeValue = mineListIndex.FindAll(x => x >= minIndex && x < maxIndex).Count;
-                int availableTile =  totalRange - storeValue;
-                int genertateRandomNumber = availableTile > mineralsSpawnObj[i].totalItem ? mineralsSpawnObj[i].totalItem : availableTile;
-                GenerateUniqueRandomNumber(genertateRandomNumber, minIndex, maxIndex, (int)mineralsSpawnObj[i].mineralsIndex);
+                usedTileCount = mineListIndex.FindAll(x => x >= minIndex && x < maxIndex).Count;
+                int availableTile =  totalRange - usedTileCount;
+                int spawnCount = availableTile > mineralsSpawnObj[i].totalItem ? mineralsSpawnObj[i].totalItem : availableTile;
+                GenerateUniqueRandomNumber(spawnCount, minIndex, maxIndex, (int)mineralsSpawnObj[i].mineralsIndex);
             }
 
         SaveAndLoadData.instance.TileListData();

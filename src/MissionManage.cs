@@ -103,14 +103,14 @@ public class MissionManage : MonoBehaviour
             GameObject spawn = Instantiate(missionSpawnObj, missionSpawnObj.transform.position, Quaternion.identity);
             spawn.transform.SetParent(misisonParent);
             spawn.transform.localScale = Vector3.one;
-            // The row name is its index as a string. Test parses it back, so the name must stay a
-            // plain integer.
+            // The row name is its index as a string. ShowMissionDetail parses it back, so the name
+            // must stay a plain integer.
             spawn.name = string.Empty + i;
             Toggle tgl = spawn.transform.GetChild(0).GetComponent<Toggle>();
             tgl.group = missionTglGrp;
             // This runs whenever the toggle changes, both on and off. The closure captures spawn,
             // so each row reports its own index.
-            tgl.onValueChanged.AddListener((x) => { Test(spawn.name); });
+            tgl.onValueChanged.AddListener((x) => { ShowMissionDetail(spawn.name); });
             if(i == 0)
             {
                 firstTgl = tgl;
@@ -123,7 +123,7 @@ public class MissionManage : MonoBehaviour
     /// Fills the detail panel for the mission whose index is given as text. It also plays the click
     /// sound, so opening the panel plays it too.
     /// </summary>
-    void Test(string id)
+    void ShowMissionDetail(string id)
     {
         // The text must be a valid integer within missionObj, or this throws.
         int iD = int.Parse(id);
@@ -162,7 +162,7 @@ public class MissionManage : MonoBehaviour
         scrlBar.value = 1;
         // The first mission is shown directly as well, so the panel is filled even when firstTgl
         // has not been set.
-        Test("0");
+        ShowMissionDetail("0");
     }
     public void ClickEvent()
     {
@@ -480,18 +480,18 @@ public class MissionManage : MonoBehaviour
                 }
                 break;
             case 18:
-                List<Missions> blastTilefind = missionObj.Where(x => x.missionIndex == Missions.missionType.ActiveSpecialPower).ToList();
-                for (int i = 0; i < blastTilefind.Count; i++)
+                List<Missions> specialPowerFind = missionObj.Where(x => x.missionIndex == Missions.missionType.ActiveSpecialPower).ToList();
+                for (int i = 0; i < specialPowerFind.Count; i++)
                 {
-                    if (!blastTilefind[i].isComplete)
+                    if (!specialPowerFind[i].isComplete)
                     {
-                        blastTilefind[i].collect += value;
-                        if (blastTilefind[i].collect == blastTilefind[i].total)
+                        specialPowerFind[i].collect += value;
+                        if (specialPowerFind[i].collect == specialPowerFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(blastTilefind[i]);
+                            int indx = missionObj.IndexOf(specialPowerFind[i]);
                             missionCompleteList.Add(indx);
-                            blastTilefind[i].isComplete = true;
-                            GuiManage.instance.AddMoney(blastTilefind[i].reward);
+                            specialPowerFind[i].isComplete = true;
+                            GuiManage.instance.AddMoney(specialPowerFind[i].reward);
                         }
                     }
                 }
@@ -613,69 +613,69 @@ public class MissionManage : MonoBehaviour
                 }
                 break;
             case 26:
-                Missions CoolerUpgrade = missionObj.Find(x => x.missionIndex == Missions.missionType.FUpgradeCooler);
-                if (!CoolerUpgrade.isComplete)
+                Missions coolerUpgrade = missionObj.Find(x => x.missionIndex == Missions.missionType.FUpgradeCooler);
+                if (!coolerUpgrade.isComplete)
                 {
                     // This is an absolute level, as with the cargo upgrade.
-                    CoolerUpgrade.collect = value;
-                    if (CoolerUpgrade.collect == CoolerUpgrade.total)
+                    coolerUpgrade.collect = value;
+                    if (coolerUpgrade.collect == coolerUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(CoolerUpgrade);
+                        int indx = missionObj.IndexOf(coolerUpgrade);
                         missionCompleteList.Add(indx);
                         // Counts 1 toward MiningBotUpgrade.
                         UpdateMission(30, 1);
-                        CoolerUpgrade.isComplete = true;
-                        GuiManage.instance.AddMoney(CoolerUpgrade.reward);
+                        coolerUpgrade.isComplete = true;
+                        GuiManage.instance.AddMoney(coolerUpgrade.reward);
                     }
                 }
                 break;
             case 27:
-                Missions EngineUpgrade = missionObj.Find(x => x.missionIndex == Missions.missionType.FUpgradeEngine);
-                if (!EngineUpgrade.isComplete)
+                Missions engineUpgrade = missionObj.Find(x => x.missionIndex == Missions.missionType.FUpgradeEngine);
+                if (!engineUpgrade.isComplete)
                 {
                     // This is an absolute level, as with the cargo upgrade.
-                    EngineUpgrade.collect = value;
-                    if (EngineUpgrade.collect == EngineUpgrade.total)
+                    engineUpgrade.collect = value;
+                    if (engineUpgrade.collect == engineUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(EngineUpgrade);
+                        int indx = missionObj.IndexOf(engineUpgrade);
                         missionCompleteList.Add(indx);
                         // Counts 1 toward MiningBotUpgrade.
                         UpdateMission(30, 1);
-                        EngineUpgrade.isComplete = true;
-                        GuiManage.instance.AddMoney(EngineUpgrade.reward);
+                        engineUpgrade.isComplete = true;
+                        GuiManage.instance.AddMoney(engineUpgrade.reward);
                     }
                 }
                 break;
             case 28:
-                Missions ChassisUpgrade = missionObj.Find(x => x.missionIndex == Missions.missionType.FUpgradeChassis);
-                if (!ChassisUpgrade.isComplete)
+                Missions chassisUpgrade = missionObj.Find(x => x.missionIndex == Missions.missionType.FUpgradeChassis);
+                if (!chassisUpgrade.isComplete)
                 {
                     // This is an absolute level, as with the cargo upgrade.
-                    ChassisUpgrade.collect = value;
-                    if (ChassisUpgrade.collect == ChassisUpgrade.total)
+                    chassisUpgrade.collect = value;
+                    if (chassisUpgrade.collect == chassisUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(ChassisUpgrade);
+                        int indx = missionObj.IndexOf(chassisUpgrade);
                         missionCompleteList.Add(indx);
                         // Counts 1 toward MiningBotUpgrade.
                         UpdateMission(30, 1);
-                        ChassisUpgrade.isComplete = true;
-                        GuiManage.instance.AddMoney(ChassisUpgrade.reward);
+                        chassisUpgrade.isComplete = true;
+                        GuiManage.instance.AddMoney(chassisUpgrade.reward);
                     }
                 }
                 break;
             case 29:
-                Missions DrillUpgrade = missionObj.Find(x => x.missionIndex == Missions.missionType.FUpgradeDrill);
-                if (!DrillUpgrade.isComplete)
+                Missions drillUpgrade = missionObj.Find(x => x.missionIndex == Missions.missionType.FUpgradeDrill);
+                if (!drillUpgrade.isComplete)
                 {
                     // This is an absolute level. Unlike codes 24 to 28, finishing it does not
                     // count toward MiningBotUpgrade.
-                    DrillUpgrade.collect = value;
-                    if (DrillUpgrade.collect == DrillUpgrade.total)
+                    drillUpgrade.collect = value;
+                    if (drillUpgrade.collect == drillUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(DrillUpgrade);
+                        int indx = missionObj.IndexOf(drillUpgrade);
                         missionCompleteList.Add(indx);
-                        DrillUpgrade.isComplete = true;
-                        GuiManage.instance.AddMoney(DrillUpgrade.reward);
+                        drillUpgrade.isComplete = true;
+                        GuiManage.instance.AddMoney(drillUpgrade.reward);
                     }
                 }
                 break;

@@ -6,12 +6,12 @@ public class NewGridRow : MonoBehaviour {
 	public List<NewGridTile> tiles;
 
 	/// <summary>
-	/// Creates a list of totalRow null slots that the spawner fills by index; the parameter is the
+	/// Creates a list of totalColom null slots that the spawner fills by index; the parameter is the
 	/// column count.
 	/// </summary>
-	public void SetTileColum (int totalRow)
+	public void SetTileColum (int totalColom)
 	{
-		NewGridTile[] gridChilds = new NewGridTile[totalRow];
+		NewGridTile[] gridChilds = new NewGridTile[totalColom];
 		tiles = new List<NewGridTile> (gridChilds);
 	}
 }

@@ -118,15 +118,15 @@ public class NewGridSpawner : MonoBehaviour {
 
 	void SetColomObject ()
 	{
-		// halfrow is the number of rows still to build. Below ten, this is the final batch: it
-		// builds the remainder, stops repeating and hides the loading panel.
-		int halfrow = GridRows - rowCount;
+		// remainingRows is the number of rows still to build. Below ten, this is the final batch:
+		// it builds the remainder, stops repeating and hides the loading panel.
+		int remainingRows = GridRows - rowCount;
 
-		if (halfrow < 10) {
+		if (remainingRows < 10) {
 			PlayerMovement.instance.BoundrySet ();
 
 			CancelInvoke ("SetColomObject");
-			limit = rowCount + halfrow;
+			limit = rowCount + remainingRows;
 
 			loadingPanelObject.SetActive (false);
 

@@ -400,9 +400,9 @@ public class PlayerMovement : MonoBehaviour
     /// When focus is lost, all held directions are cleared, so a release missed while the app was
     /// away cannot leave the drill moving.
     /// </summary>
-    void OnApplicationFocus(bool pauseState)
+    void OnApplicationFocus(bool hasFocus)
     {
-        if (!pauseState)
+        if (!hasFocus)
         {
             ReleaseAllKey();
         }
@@ -470,8 +470,7 @@ public class PlayerMovement : MonoBehaviour
     /// </summary>
     private void GetColomAndRowIndex()
     {
-        int a = (currentRow+1) * 5;
-        GuiManage.instance.TeleportPlayerOverheatLimitShow(a);
+        GuiManage.instance.TeleportPlayerOverheatLimitShow((currentRow+1) * 5);
         NewGridSpawner.instance.loadObjectForGamePlay.SetActive(false);
     }
 

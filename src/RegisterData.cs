@@ -68,11 +68,11 @@ public class RegisterData : MonoBehaviour
         }
         else
         {
-            string emailLogin = PlayerPrefs.GetString("UserNameLogin");
+            string userNameLogin = PlayerPrefs.GetString("UserNameLogin");
             string pwdLogin = PlayerPrefs.GetString("UserPass");
-            if (emailLogin != string.Empty && pwdLogin != string.Empty)
+            if (userNameLogin != string.Empty && pwdLogin != string.Empty)
             {
-                WebServiceManagement._instance.LoginUser(emailLogin, pwdLogin, 0);
+                WebServiceManagement._instance.LoginUser(userNameLogin, pwdLogin, 0);
             }
 
         }

@@ -88,7 +88,7 @@ public class WebServiceManagement : MonoBehaviour
 
     }
 
-    public void DeductCoin(int addcoin, int index)
+    public void DeductCoin(int deductcoin, int index)
     {
 
         if (PlayerLoginData.isLogin && CheckInter.instance.internetAvailabelStatus)
@@ -96,7 +96,7 @@ public class WebServiceManagement : MonoBehaviour
             GamePlayLoadImageManage(true);
             form = new WWWForm();
             form.AddField("user_id", PlayerLoginData.playerID);
-            form.AddField("coins", addcoin);
+            form.AddField("coins", deductcoin);
             buyShopIndex = index;
             WebserviceData(serverAddress + "coins/deduct", WebserviceAction.DeductManageCoins, form);
         }
