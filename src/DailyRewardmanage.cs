@@ -78,8 +78,7 @@ public class DailyRewardmanage : MonoBehaviour
             PlayerPrefs.SetInt("RewardDay", rewardDay);
             Debug.Log("New Reward!");
 
-            string theTime = Convert.ToString(playTime);
-            PlayerPrefs.SetString("PlayDate", theTime);
+            PlayerPrefs.SetString("PlayDate", Convert.ToString(playTime));
             SetDailyReward();
 
         }
@@ -89,8 +88,7 @@ public class DailyRewardmanage : MonoBehaviour
             rewardDay = 1;
             isGetreward = 1;
             PlayerPrefs.SetInt("RewardDay", rewardDay);
-            string theTime = Convert.ToString(playTime);
-            PlayerPrefs.SetString("PlayDate", theTime);
+            PlayerPrefs.SetString("PlayDate", Convert.ToString(playTime));
             Debug.Log("MissDay");
             SetDailyReward();
 

@@ -668,9 +668,7 @@ public class GuiManage : MonoBehaviour
 
         PlayerData.instance.totalHealth -= _tempNum;
 
-        float _tempHealth = PlayerData.instance.totalHealth / HealthHullUpgrade.itemValue[UpgradeItemIndex.healthHullUp_index];
-
-        repairBarMeter.fillAmount = _tempHealth;
+        repairBarMeter.fillAmount = PlayerData.instance.totalHealth / HealthHullUpgrade.itemValue[UpgradeItemIndex.healthHullUp_index];
     }
 
     /// <summary>
@@ -683,17 +681,13 @@ public class GuiManage : MonoBehaviour
 
         refuelPrice_Txt.text = "$ " + refuelPrice;
 
-        float _tempFuel = PlayerData.instance.fuelCapacity / FuelUpgrade.itemValue[UpgradeItemIndex.fuelUp_index];
-
-        fuelBarMeter.fillAmount = _tempFuel;
+        fuelBarMeter.fillAmount = PlayerData.instance.fuelCapacity / FuelUpgrade.itemValue[UpgradeItemIndex.fuelUp_index];
 
         repairPrice = (int)(RepairPrice * (HealthHullUpgrade.itemValue[UpgradeItemIndex.healthHullUp_index] - PlayerData.instance.totalHealth));
 
         repairPrice_Txt.text = "$ " + repairPrice;
 
-        float _tempHealth = PlayerData.instance.totalHealth / HealthHullUpgrade.itemValue[UpgradeItemIndex.healthHullUp_index];
-
-        repairBarMeter.fillAmount = _tempHealth;
+        repairBarMeter.fillAmount = PlayerData.instance.totalHealth / HealthHullUpgrade.itemValue[UpgradeItemIndex.healthHullUp_index];
     }
 
     /// <summary>
@@ -775,9 +769,7 @@ public class GuiManage : MonoBehaviour
     public void HealthMeterShow(float remainHealth)
     {
         // This is a ratio against the hull upgrade value, so 1 means a full meter.
-        float _healthMeter = remainHealth / HealthHullUpgrade.itemValue[UpgradeItemIndex.healthHullUp_index];
-
-        healthMeter.fillAmount = _healthMeter;
+        healthMeter.fillAmount = remainHealth / HealthHullUpgrade.itemValue[UpgradeItemIndex.healthHullUp_index];
     }
 
     public void FuelMeterSet(int remainValue)

@@ -63,8 +63,7 @@ public class MissionManage : MonoBehaviour
     /// </summary>
     public void FirstMissionSet()
     {
-        int[] mData = new int[missionObj.Count];
-        missionData = mData.ToList<int>();
+        missionData = new int[missionObj.Count].ToList<int>();
         LoadMissionValue();
     }
     /// <summary>
@@ -139,8 +138,7 @@ public class MissionManage : MonoBehaviour
         {
             // The casts prevent integer division, which would give 0 for any partial progress. For
             // example, 3 of 10 gives 0.3. A total of 0 would give infinity or NaN.
-            float collect = ((float)missionObj[iD].collect/ (float)missionObj[iD].total);
-            msnFill.fillAmount = collect;
+            msnFill.fillAmount = ((float)missionObj[iD].collect/ (float)missionObj[iD].total);
         }
        
         ClickEvent();
@@ -191,8 +189,7 @@ public class MissionManage : MonoBehaviour
                         mtlFind[i].collect += value;
                         if (mtlFind[i].collect == mtlFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(mtlFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(mtlFind[i]));
                             mtlFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(mtlFind[i].reward);
                         }
@@ -208,8 +205,7 @@ public class MissionManage : MonoBehaviour
                         coalFind[i].collect += value;
                         if (coalFind[i].collect == coalFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(coalFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(coalFind[i]));
                             coalFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(coalFind[i].reward);
                         }
@@ -225,8 +221,7 @@ public class MissionManage : MonoBehaviour
                         mangFind[i].collect += value;
                         if (mangFind[i].collect == mangFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(mangFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(mangFind[i]));
                             mangFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(mangFind[i].reward);
                         }
@@ -242,8 +237,7 @@ public class MissionManage : MonoBehaviour
                         silverFind[i].collect += value;
                         if (silverFind[i].collect == silverFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(silverFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(silverFind[i]));
                             silverFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(silverFind[i].reward);
                         }
@@ -259,8 +253,7 @@ public class MissionManage : MonoBehaviour
                         osmiumFind[i].collect += value;
                         if (osmiumFind[i].collect == osmiumFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(osmiumFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(osmiumFind[i]));
                             osmiumFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(osmiumFind[i].reward);
                         }
@@ -278,8 +271,7 @@ public class MissionManage : MonoBehaviour
                         goldFind[i].collect += value;
                         if (goldFind[i].collect == goldFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(goldFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(goldFind[i]));
                             goldFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(goldFind[i].reward);
                         }
@@ -295,8 +287,7 @@ public class MissionManage : MonoBehaviour
                         sapphireFind[i].collect += value;
                         if (sapphireFind[i].collect == sapphireFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(sapphireFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(sapphireFind[i]));
                             sapphireFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(sapphireFind[i].reward);
                         }
@@ -312,8 +303,7 @@ public class MissionManage : MonoBehaviour
                         uraniumFind[i].collect += value;
                         if (uraniumFind[i].collect == uraniumFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(uraniumFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(uraniumFind[i]));
                             uraniumFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(uraniumFind[i].reward);
                         }
@@ -329,8 +319,7 @@ public class MissionManage : MonoBehaviour
                         plutoFind[i].collect += value;
                         if (plutoFind[i].collect == plutoFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(plutoFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(plutoFind[i]));
                             plutoFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(plutoFind[i].reward);
                         }
@@ -346,8 +335,7 @@ public class MissionManage : MonoBehaviour
                         rubyFind[i].collect += value;
                         if (rubyFind[i].collect == rubyFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(rubyFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(rubyFind[i]));
                             rubyFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(rubyFind[i].reward);
                         }
@@ -363,8 +351,7 @@ public class MissionManage : MonoBehaviour
                         epitaxiteFind[i].collect += value;
                         if (epitaxiteFind[i].collect == epitaxiteFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(epitaxiteFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(epitaxiteFind[i]));
                             epitaxiteFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(epitaxiteFind[i].reward);
                         }
@@ -380,8 +367,7 @@ public class MissionManage : MonoBehaviour
                         diamondFind[i].collect += value;
                         if (diamondFind[i].collect == diamondFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(diamondFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(diamondFind[i]));
                             diamondFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(diamondFind[i].reward);
                         }
@@ -401,8 +387,7 @@ public class MissionManage : MonoBehaviour
                             minuteManFind[i].collect = value;
                             if (minuteManFind[i].collect == minuteManFind[i].total)
                             {
-                                int indx = missionObj.IndexOf(minuteManFind[i]);
-                                missionCompleteList.Add(indx);
+                                missionCompleteList.Add(missionObj.IndexOf(minuteManFind[i]));
                                 minuteManFind[i].isComplete = true;
                                 GuiManage.instance.AddMoney(minuteManFind[i].reward);
                             }
@@ -420,8 +405,7 @@ public class MissionManage : MonoBehaviour
                         clearMapFind[i].collect += value;
                         if (clearMapFind[i].collect == clearMapFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(clearMapFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(clearMapFind[i]));
                             clearMapFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(clearMapFind[i].reward);
                         }
@@ -437,8 +421,7 @@ public class MissionManage : MonoBehaviour
                         travelFind[i].collect += value;
                         if (travelFind[i].collect == travelFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(travelFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(travelFind[i]));
                             travelFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(travelFind[i].reward);
                         }
@@ -454,8 +437,7 @@ public class MissionManage : MonoBehaviour
                         gemFind[i].collect += value;
                         if (gemFind[i].collect == gemFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(gemFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(gemFind[i]));
                             gemFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(gemFind[i].reward);
                         }
@@ -471,8 +453,7 @@ public class MissionManage : MonoBehaviour
                         blastFind[i].collect += value;
                         if (blastFind[i].collect == blastFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(blastFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(blastFind[i]));
                             blastFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(blastFind[i].reward);
                         }
@@ -488,8 +469,7 @@ public class MissionManage : MonoBehaviour
                         specialPowerFind[i].collect += value;
                         if (specialPowerFind[i].collect == specialPowerFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(specialPowerFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(specialPowerFind[i]));
                             specialPowerFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(specialPowerFind[i].reward);
                         }
@@ -505,8 +485,7 @@ public class MissionManage : MonoBehaviour
                     usePUFind.collect += value;
                     if (usePUFind.collect == usePUFind.total)
                     {
-                        int indx = missionObj.IndexOf(usePUFind);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(usePUFind));
                         usePUFind.isComplete = true;
                         GuiManage.instance.AddMoney(usePUFind.reward);
                     }
@@ -520,8 +499,7 @@ public class MissionManage : MonoBehaviour
                     desrStone.collect += value;
                     if (desrStone.collect == desrStone.total)
                     {
-                        int indx = missionObj.IndexOf(desrStone);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(desrStone));
                         desrStone.isComplete = true;
                         GuiManage.instance.AddMoney(desrStone.reward);
                     }
@@ -535,8 +513,7 @@ public class MissionManage : MonoBehaviour
                     desrhardStone.collect += value;
                     if (desrhardStone.collect == desrhardStone.total)
                     {
-                        int indx = missionObj.IndexOf(desrhardStone);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(desrhardStone));
                         desrhardStone.isComplete = true;
                         GuiManage.instance.AddMoney(desrhardStone.reward);
                     }
@@ -551,8 +528,7 @@ public class MissionManage : MonoBehaviour
                         fuelBarrelFind[i].collect += value;
                         if (fuelBarrelFind[i].collect == fuelBarrelFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(fuelBarrelFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(fuelBarrelFind[i]));
                             fuelBarrelFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(fuelBarrelFind[i].reward);
                         }
@@ -567,8 +543,7 @@ public class MissionManage : MonoBehaviour
                     buyPowerUpFind.collect += value;
                     if (buyPowerUpFind.collect == buyPowerUpFind.total)
                     {
-                        int indx = missionObj.IndexOf(buyPowerUpFind);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(buyPowerUpFind));
                         buyPowerUpFind.isComplete = true;
                         GuiManage.instance.AddMoney(buyPowerUpFind.reward);
                     }
@@ -582,8 +557,7 @@ public class MissionManage : MonoBehaviour
                     fueltankUpgrade.collect += value;
                     if (fueltankUpgrade.collect == fueltankUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(fueltankUpgrade);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(fueltankUpgrade));
                         // Finishing this upgrade mission counts 1 toward the MiningBotUpgrade
                         // mission. This mission's index is queued before that nested call runs, so
                         // it is shown before the mining bot mission if both finish.
@@ -602,8 +576,7 @@ public class MissionManage : MonoBehaviour
                     cargoUpgrade.collect = value;
                     if (cargoUpgrade.collect == cargoUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(cargoUpgrade);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(cargoUpgrade));
                         // This is the same chained progress as the fuel tank: 1 step toward
                         // MiningBotUpgrade.
                         UpdateMission(30, 1);
@@ -620,8 +593,7 @@ public class MissionManage : MonoBehaviour
                     coolerUpgrade.collect = value;
                     if (coolerUpgrade.collect == coolerUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(coolerUpgrade);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(coolerUpgrade));
                         // Counts 1 toward MiningBotUpgrade.
                         UpdateMission(30, 1);
                         coolerUpgrade.isComplete = true;
@@ -637,8 +609,7 @@ public class MissionManage : MonoBehaviour
                     engineUpgrade.collect = value;
                     if (engineUpgrade.collect == engineUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(engineUpgrade);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(engineUpgrade));
                         // Counts 1 toward MiningBotUpgrade.
                         UpdateMission(30, 1);
                         engineUpgrade.isComplete = true;
@@ -654,8 +625,7 @@ public class MissionManage : MonoBehaviour
                     chassisUpgrade.collect = value;
                     if (chassisUpgrade.collect == chassisUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(chassisUpgrade);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(chassisUpgrade));
                         // Counts 1 toward MiningBotUpgrade.
                         UpdateMission(30, 1);
                         chassisUpgrade.isComplete = true;
@@ -672,8 +642,7 @@ public class MissionManage : MonoBehaviour
                     drillUpgrade.collect = value;
                     if (drillUpgrade.collect == drillUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(drillUpgrade);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(drillUpgrade));
                         drillUpgrade.isComplete = true;
                         GuiManage.instance.AddMoney(drillUpgrade.reward);
                     }
@@ -688,8 +657,7 @@ public class MissionManage : MonoBehaviour
                     miningBotUpgrade.collect += value;
                     if (miningBotUpgrade.collect == miningBotUpgrade.total)
                     {
-                        int indx = missionObj.IndexOf(miningBotUpgrade);
-                        missionCompleteList.Add(indx);
+                        missionCompleteList.Add(missionObj.IndexOf(miningBotUpgrade));
                         miningBotUpgrade.isComplete = true;
                         GuiManage.instance.AddMoney(miningBotUpgrade.reward);
                     }
@@ -704,8 +672,7 @@ public class MissionManage : MonoBehaviour
                         overheatFind[i].collect += value;
                         if (overheatFind[i].collect == overheatFind[i].total)
                         {
-                            int indx = missionObj.IndexOf(overheatFind[i]);
-                            missionCompleteList.Add(indx);
+                            missionCompleteList.Add(missionObj.IndexOf(overheatFind[i]));
                             overheatFind[i].isComplete = true;
                             GuiManage.instance.AddMoney(overheatFind[i].reward);
                         }
