@@ -43,10 +43,10 @@ public class DynamicScrollView : MonoBehaviour
 
     public void SetContentWidth()
     {
-        // The local setWidth hides the field of the same name, so the field is never changed. With
-        // 4 children, cell 200 and spacing 10: 4*200 + 3*10 = 830.
-        float setWidth = gridLayout.transform.childCount * gridLayout.cellSize.x + (gridLayout.transform.childCount - 1) * gridLayout.spacing.x;//kha width gridlayout te dite hobha tar cale
-        scrollContent.sizeDelta = new Vector2(setWidth, 680);
+        // The width is kept in a local, so the setWidth field is never changed. With 4 children,
+        // cell 200 and spacing 10: 4*200 + 3*10 = 830.
+        float width = gridLayout.transform.childCount * gridLayout.cellSize.x + (gridLayout.transform.childCount - 1) * gridLayout.spacing.x;//kha width gridlayout te dite hobha tar cale
+        scrollContent.sizeDelta = new Vector2(width, 680);
         scrollRect.horizontalNormalizedPosition = 0;
     }
 
