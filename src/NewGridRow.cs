@@ -6,8 +6,7 @@ public class NewGridRow : MonoBehaviour {
 	public List<NewGridTile> tiles;
 
 	/// <summary>
-	/// Creates a list of totalColom null slots that the spawner fills by index; the parameter is the
-	/// column count.
+	/// Creates a list of totalColom null slots that the spawner fills by index.
 	/// </summary>
 	public void SetTileColum (int totalColom)
 	{
